@@ -1,0 +1,9 @@
+namespace Core
+{
+    /// <summary>
+    /// Type with no members.
+    /// </summary>
+    class EmptyContext
+    {
+    }
+}

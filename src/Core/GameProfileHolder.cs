@@ -1,0 +1,11 @@
+namespace Core
+{
+    internal class GameProfileHolder : ProfileStore<GameProfile>
+    {
+        internal GameProfileHolder()
+        {
+            // A single profile slot is created.
+            CreateProfiles(1);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+class MSMenuGameMode : MSAGameMode
+{
+    internal override int ModeId
+    {
+        get
+        {
+            // Mode identifier for the menu.
+            return 1;
+        }
+    }
+
+    public MSMenuGameMode()
+    {
+    }
+}

@@ -1,0 +1,36 @@
+using System.Xml.Serialization;
+
+public class ScoreData : Core.OptionDataBase
+{
+    internal string owner;
+    internal string gameId;
+    internal string score;
+    public void Load(TinyXmlReader reader)
+    {
+        ReadFields(reader);
+    }
+    public void Save(TinyXmlWriter writer)
+    {
+        WriteFields(writer);
+    }
+    internal void ReadFields(TinyXmlReader reader)
+    {
+        // Keys must match those in WriteFields.
+        bool b = reader.wl("Owner", out owner);
+        reader.wl("GameID", out gameId);
+        reader.wl("Score", out score);
+    }
+    public ScoreData()
+    {
+        // Each field starts as the text "0".
+        owner = string.Empty + 0;
+        gameId = string.Empty + 0;
+        score = string.Empty + 0;
+    }
+    internal void WriteFields(TinyXmlWriter writer)
+    {
+        writer.wq("Owner", owner);
+        writer.wq("GameID", gameId);
+        writer.wq("Score", score);
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using Core;
+
+internal class ToggleMuteButton : MonoBehaviour {
+	
+	private UIToggle mToggle;
+	
+	private void Awake()
+	{
+		mToggle				= GetComponent<UIToggle>();
+
+		// The toggle starts from the current sound setting. Later changes pass the toggle value to
+		// ToggleSound.
+		mToggle.startsActive = Singleton<GameServices>.Instance.musicPlayer.SoundActive;
+
+		if( mToggle != null )
+		{
+			EventDelegate.Add( mToggle.onChange, OnToggleChange );
+		}
+	}
+
+	private void OnToggleChange()
+	{
+		Singleton<GameServices>.Instance.musicPlayer.ToggleSound( mToggle.value );
+	}
+}
