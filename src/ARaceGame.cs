@@ -207,7 +207,7 @@ internal abstract class ARaceGame: MSAGameMode, IFinishLineCallBack, IRaceStateM
 
     {
 
-        int sound = Singleton<GameServices>.Instance.musicPlayer.PlayEvent("SFX_End");
+        int sound = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_End");
 
 
 
@@ -330,27 +330,27 @@ internal abstract class ARaceGame: MSAGameMode, IFinishLineCallBack, IRaceStateM
 
             case 0:
 
-            int sound = Singleton<GameServices>.Instance.musicPlayer.PlayEvent("SFX_Go");
+            int sound = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Go");
 
-            int vo = Singleton<GameServices>.Instance.musicPlayer.PlayEvent("VO_Go");
+            int vo = Singleton<GameServices>.Instance.musicPlayer.PlaySound("VO_Go");
 
             break;
 
             case 1:
 
-            int vo_first = Singleton<GameServices>.Instance.musicPlayer.PlayEvent("VO_One");
+            int vo_first = Singleton<GameServices>.Instance.musicPlayer.PlaySound("VO_One");
 
             break;
 
             case 2:
 
-            int vo_2 = Singleton<GameServices>.Instance.musicPlayer.PlayEvent("VO_Two");
+            int vo_2 = Singleton<GameServices>.Instance.musicPlayer.PlaySound("VO_Two");
 
             break;
 
             case 3:
 
-            int vo_3 = Singleton<GameServices>.Instance.musicPlayer.PlayEvent("VO_Three");
+            int vo_3 = Singleton<GameServices>.Instance.musicPlayer.PlaySound("VO_Three");
 
             break;
 
@@ -372,14 +372,14 @@ internal abstract class ARaceGame: MSAGameMode, IFinishLineCallBack, IRaceStateM
 
     internal void ShowResultPanel() {
 
-        bool test = Singleton<GameServices>.Instance.musicPlayer.PlaySound(musicTrackId, true);
+        bool test = Singleton<GameServices>.Instance.musicPlayer.StopSound(musicTrackId, true);
         // Ranks 1 to 4 each play a sound and schedule a voice method 2 seconds later. Invoke finds
         // that method by name, so renaming it silently drops the call. Other ranks play nothing.
         switch (rank) {
 
             case 1:
 
-            int sfx_first = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_First", false, true);
+            int sfx_first = Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_First", false, true);
 
             Invoke("PlayFirstVO", 2.0f);
 
@@ -387,7 +387,7 @@ internal abstract class ARaceGame: MSAGameMode, IFinishLineCallBack, IRaceStateM
 
             case 2:
 
-            int sfx_second = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Second_Third", false, true);
+            int sfx_second = Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_Second_Third", false, true);
 
             Invoke("PlaySecondVO", 2.0f);
 
@@ -395,7 +395,7 @@ internal abstract class ARaceGame: MSAGameMode, IFinishLineCallBack, IRaceStateM
 
             case 3:
 
-            int sfx_third = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Second_Third", false, true);
+            int sfx_third = Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_Second_Third", false, true);
 
             Invoke("PlayThirdVO", 2.0f);
 
@@ -403,7 +403,7 @@ internal abstract class ARaceGame: MSAGameMode, IFinishLineCallBack, IRaceStateM
 
             case 4:
 
-            int sfx_third_3 = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Fourth", false, true);
+            int sfx_third_3 = Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_Fourth", false, true);
 
             Invoke("PlayFourthVO", 2.0f);
 
@@ -658,9 +658,9 @@ internal abstract class ARaceGame: MSAGameMode, IFinishLineCallBack, IRaceStateM
 
     {
 
-        GameProfile profile = Singleton<GameServices>.Instance.profileService.GetCurrentProfile ();
+        GameProfile profile = Singleton<GameServices>.Instance.profileService.GetGameProfile ();
 
-        string modeKey = Singleton<GameServices>.Instance.sceneService.GetCurrentModeKey ();
+        string modeKey = Singleton<GameServices>.Instance.SceneService.GetCurrentModeName();
 
         ModeProfile modeProfile = profile.ModeProfiles [modeKey];
 
@@ -686,13 +686,30 @@ internal abstract class ARaceGame: MSAGameMode, IFinishLineCallBack, IRaceStateM
 
 
             // A new record is saved to the profile straight away.
-            Singleton<GameServices>.Instance.profileService.SaveProfile ();
+            Singleton<GameServices>.Instance.profileService.SaveCurrentProfile();
         }
 
         else {
 
             isNewHighScore = false;
         }
+    }
+
+
+
+    /// <summary>
+    /// The racer tagged "Player", or null when there is none.
+    /// </summary>
+    internal ARacerMotor GetPlayer()
+    {
+        foreach (var racer in racers)
+        {
+            if (racer.tag.Equals("Player"))
+            {
+                return racer;
+            }
+        }
+        return null;
     }
 
 

@@ -40,7 +40,7 @@ public abstract class Controller : MonoBehaviour {
 			// Clamping first keeps the result inside 0 to 1. For example, 0.6 becomes (0.6 - 0.5)
 			// * 3 + 0.5 = 0.8.
 			posX = (posX - 0.5f) * RangeCoeff + 0.5f;
-			VehicleComponent.SetCharacterPosition (posX);
+			VehicleComponent.SetCharacterPosition (posX, false);
 		}
 	}
 

@@ -53,8 +53,8 @@ public class DisclaimerHUDPanel : MonoBehaviour
 				PagesPanel.GoToNextPage();
 				UpdateDisplay();
 			} else {
-				// On the last page, moving on is handed to a parent through NotifyNextBootScene.
-				SendMessageUpwards("NotifyNextBootScene");
+				// On the last page, the boot object's EntryPoint moves on to the next boot scene.
+				((EntryPoint)FindObjectOfType(typeof(EntryPoint))).OnNotifyNextBootScene();
 			}
 		}
 	}

@@ -17,7 +17,7 @@ public class DisclaimerPage : MonoBehaviour {
 		appearTween.from = 1.0f;
 		appearTween.to = 0.0f;
 		appearTween.method = UITweener.Method.EaseIn;
-		appearTween.duration = Singleton<GameSettings>.Instance.TweenAnimationDuration;
+		appearTween.duration = Singleton<GameSettings>.Instance.FadeDuration;
 		appearTween.onFinished.Add(new EventDelegate(FinishedTweener));
 		appearTween.enabled = false;
 	}

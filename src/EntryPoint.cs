@@ -43,7 +43,7 @@ public class EntryPoint : MonoBehaviour
     {
         if( bootSceneSequenceIndex >= BootSceneSequence.Count )
         {
-            Singleton<GameServices>.Instance.SceneService.LoadScene( GameModeToStart );
+            Singleton<GameServices>.Instance.SceneService.LoadGameMode( GameModeToStart );
             return;
         }
         

@@ -30,15 +30,20 @@ public class FootBallManager : MonoBehaviour
     };
 
     /// <summary>
-    /// This static list is never filled here, so Shoot sees no spots unless other code adds them;
-    /// an empty list makes spots[spotIndex] throw.
+    /// The three spots a kick can aim at.
     /// </summary>
-    private static List<Spot> fullSpots     = new List<Spot>();
+    private static List<Spot> fullSpots     = new List<Spot> { Spot.LEFT, Spot.MIDDLE, Spot.RIGHT };
 
     private Animator                        anim;
     private List<Rigidbody>                 projectiles = new List<Rigidbody>();
     private List<Spot>                      spots       = new List<Spot>();
     private float                           timeElapsed = 0;
+    private bool                            shooting    = true;
+
+    void Awake()
+    {
+        anim = GetComponent<Animator>();
+    }
 
     void Update()
     {
@@ -62,6 +67,12 @@ public class FootBallManager : MonoBehaviour
     /// </summary>
     void OnFireAnimation()
     {
+        // A kick whose animation ends after StopShooting launches nothing.
+        if (!shooting)
+        {
+            return;
+        }
+
         // junkSpawnRate is a probability per kick; 0.2 means about one kick in five sends junk,
         // and an empty junk array always sends a ball.
         if (Random.value < junkSpawnRate && junkPrefabs.Length > 0)
@@ -167,6 +178,15 @@ public class FootBallManager : MonoBehaviour
         // coroutines.
         timeElapsed = 0f;
         projectiles.Clear();
+        shooting = true;
+    }
+
+    /// <summary>
+    /// No further kick is launched until ResetState starts the next round.
+    /// </summary>
+    internal void StopShooting()
+    {
+        shooting = false;
     }
 
     /// <summary>

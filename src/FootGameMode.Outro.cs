@@ -30,13 +30,13 @@ class FootOutroState : OutroState
 		// The intro panel is displayed first, then the outro panel is displayed immediately after
 		// it.
 		if (HudManager != null)
-			HudManager.DisplayPanel(HudManager.IntroPanel);
+			HudManager.ShowPanel(HudManager.IntroPanel);
 
 		cameraToActivate.gameObject.SetActive(true);
 		cameraMover.GetComponent<Animator>().enabled = true;				
 
 		if (HudManager != null)
-			HudManager.DisplayPanel(HudManager.OutroPanel);
+			HudManager.ShowPanel(HudManager.OutroPanel);
 		
 		m_gm = GetComponent<FootGameMode>();
 		m_gm.OnOutroStateEnter();

@@ -102,7 +102,7 @@ class FootPlayState : GamePlayState
 		m_gm.UiManager.UpdateScore(m_curScore);
 		m_gm.UiManager.UpdateComboLabel(m_comboMultiplicator);
 
-		int fxIndex = Singleton<GameServices>.Instance.musicPlayer.AddFX("SFX_Stop");
+		int fxIndex = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Stop");
 	}
 
 	internal void OnJunkHit(GameObject bullet)

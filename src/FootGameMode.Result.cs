@@ -77,7 +77,7 @@ public class FootResultState : ResultState
 
 		// The current track id is passed with true, then replaced by the id of the newly started
 		// main music.
-		Singleton<GameServices>.Instance.musicPlayer.PlaySound(m_gm.musicTrackId, true);
+		Singleton<GameServices>.Instance.musicPlayer.StopSound(m_gm.musicTrackId, true);
 		m_gm.musicTrackId = m_gm.PlayMainMusic(true);
 	}
 

@@ -161,26 +161,26 @@ class FootGameMode : MSAGameMode, IStateManager
 
     internal void ShowResult()
     {
-        Singleton<GameServices>.Instance.musicPlayer.Play(musicTrackId, true);
+        Singleton<GameServices>.Instance.musicPlayer.StopSound(musicTrackId, true);
 
         // Medal numbers run from 1 for gold to 4 for no medal; each voice line starts two seconds
         // after its jingle.
         switch (m_medal)
         {
             case 1:
-                Singleton<GameServices>.Instance.musicPlayer.Play("SFX_First", false, true);
+                Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_First", false, true);
                 Invoke("PlayFirstVO", 2);
                 break;
             case 2:
-                Singleton<GameServices>.Instance.musicPlayer.Play("SFX_Second_Third", false, true);
+                Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_Second_Third", false, true);
                 Invoke("PlaySecondVO", 2);
                 break;
             case 3:
-                Singleton<GameServices>.Instance.musicPlayer.Play("SFX_Second_Third", false, true);
+                Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_Second_Third", false, true);
                 Invoke("PlayThirdVO", 2);
                 break;
             case 4:
-                Singleton<GameServices>.Instance.musicPlayer.Play("SFX_Fourth", false, true);
+                Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_Fourth", false, true);
                 Invoke("PlayFourthVO", 2);
                 break;
         }
@@ -242,9 +242,9 @@ class FootGameMode : MSAGameMode, IStateManager
             this.m_medal = 1;
         }
 
-        GameProfile profile = Singleton<GameServices>.Instance.profileService.GetCurrentProfile();
-        string modeName = Singleton<GameServices>.Instance.SceneService.GetCurrentMode();
-        ScoreRecord record = profile.ModeProfiles[modeName].BestScore;
+        GameProfile profile = Singleton<GameServices>.Instance.profileService.GetGameProfile();
+        string modeName = Singleton<GameServices>.Instance.SceneService.GetCurrentModeName();
+        ScoreRecord record = profile.ModeProfiles[modeName].Scores;
         // An empty stored score counts as no record; otherwise it is parsed back as a float, so it
         // has to stay in a format float.Parse accepts.
         if (record.RawScore.Length == 0 || float.Parse(record.RawScore) < a_newScore)
@@ -252,8 +252,8 @@ class FootGameMode : MSAGameMode, IStateManager
             this.m_isNewHighScore                               = true;
             // The profile is saved at once, only when the best score is beaten; equal scores are
             // not new bests.
-            profile.ModeProfiles[modeName].BestScore            = new ScoreRecord(a_newScore.ToString(), m_medal);
-            Singleton<GameServices>.Instance.profileService.Save();
+            profile.ModeProfiles[modeName].Scores            = new ScoreRecord(a_newScore.ToString(), m_medal);
+            Singleton<GameServices>.Instance.profileService.SaveCurrentProfile();
         }
         else
         {

@@ -34,12 +34,11 @@ public class FootProjectileInterceptor : MonoBehaviour
     {
         if (!other.GetComponent<FootProjectile>().IsHit())
         {
-            // The projectile is marked first, so a second contact in the same frame is dropped by
-            // the IsHit check.
-            other.SendMessage("OnHit");
             // functionName is sent up to this object and its parents, carrying the projectile, for
-            // example OnHit on the keeper.
+            // example OnHit on the keeper, while the projectile is not yet marked.
             SendMessageUpwards(functionName, other);
+            // The projectile is marked then, so a second contact is dropped by the IsHit check.
+            other.SendMessage("OnHit");
         }
 
 

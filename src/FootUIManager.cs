@@ -54,17 +54,14 @@ class FootUIManager : MonoBehaviour
 
         if (enabled)
         {
-            // If the game is launched in another language (not french), \
-            // the '.' symbol could be switch for '.' or ','...
             string currentSeconds = ((int)_timeRemaining).ToString();
             string subSeconds;
 
             // Get sub seconds if we are at 0
             if (_timeRemaining != 0)
             {
-                // A value without two decimal places, such as 5.5 or 7, is shorter than Substring
-                // needs and will throw.
-                subSeconds = _timeRemaining.ToString().Substring(currentSeconds.Length  + 1, 2);    
+                // Hundredths of the second, always two digits: 29.5 shows 29:50.
+                subSeconds = ((int)(_timeRemaining * 100) % 100).ToString("00");
             }
             else
             {
@@ -97,9 +94,9 @@ class FootUIManager : MonoBehaviour
             }
         }
 
-        GameProfile profile = Singleton<GameServices>.Instance.profileService.GetCurrentProfile();
-        string modeName = Singleton<GameServices>.Instance.SceneService.GetCurrentMode();
-        ScoreRecord record = profile.ModeProfiles[modeName].BestScore;
+        GameProfile profile = Singleton<GameServices>.Instance.profileService.GetGameProfile();
+        string modeName = Singleton<GameServices>.Instance.SceneService.GetCurrentModeName();
+        ScoreRecord record = profile.ModeProfiles[modeName].Scores;
 
         this.resultLabel.text = a_newScore.ToString();
         // Shows the stored best, which HandleNewScore has already replaced when this score is a

@@ -177,8 +177,8 @@ public class HUDManager : MonoBehaviour
 	
 	internal void ShowPanel(GameObject newPanel)
 	{
-		// Only a non-null panel is remembered as the one Resume returns to.
-		if(null != newPanel)
+		// Only a non-null panel other than the pause panel is remembered as the one Resume returns to.
+		if(null != newPanel && newPanel != PausePanel)
 		{
 			previousPanel = newPanel;
 		}
@@ -263,7 +263,7 @@ public class HUDManager : MonoBehaviour
 			onGameCustomExit -= ExitToQuit;
 		}
 		
-		Singleton<GameServices>.Instance.musicPlayer.Stop();
+		Singleton<GameServices>.Instance.musicPlayer.StopAll();
 		
 		LoadGameScene("MenuGameMode");
 	}
@@ -282,7 +282,7 @@ public class HUDManager : MonoBehaviour
 			onGameCustomExit -= ExitToRestart;
 		}
 		
-		LoadGameScene(Singleton<GameServices>.Instance.SceneService.GetCurrentGameMode());
+		LoadGameScene(Singleton<GameServices>.Instance.SceneService.GetCurrentModeName());
 	}
 	
 	internal void LoadGameScene(string a_GameModeToLoad)
@@ -308,20 +308,20 @@ public class HUDManager : MonoBehaviour
 	
 	void AskGameExitConfirmation()
 	{
-		BKMessageBoxData Data = new BKMessageBoxData();
+		MessageBoxData Data = new MessageBoxData();
 		
-		Data.Type = BKMessageBoxType.MBT_YesNo;
+		Data.Type = MessageBoxType.MBT_YesNo;
 		Data.MessageBoxText = "HUD_EXIT_CONFIRMATION";
 		
-		BKMessageBox.DisplayMessageBox(Data);
+		MessageBox.DisplayMessageBox(Data);
 		
 		// OnExitResult unsubscribes itself, so each dialog is answered once.
-		BKMessageBox.OnMessageBoxResult += OnExitResult;
+		MessageBox.OnMessageBoxResult += OnExitResult;
 	}
 	
-	void OnExitResult(BKMessageBoxResult Result)
+	void OnExitResult(MessageBoxResult Result)
 	{		
-		if (Result == BKMessageBoxResult.MBR_Yes)
+		if (Result == MessageBoxResult.MBR_Yes)
 		{
 			if(onGameCustomExit != null)
 			{
@@ -334,7 +334,7 @@ public class HUDManager : MonoBehaviour
 			onGameCustomExit = null;
 		}
 		
-		BKMessageBox.OnMessageBoxResult -= OnExitResult;
+		MessageBox.OnMessageBoxResult -= OnExitResult;
 	}
 	
 	#endregion

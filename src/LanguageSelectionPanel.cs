@@ -108,7 +108,7 @@ public class LanguageSelectionPanel : CarouselBase {
         }
 
         // The current mode scene is reloaded so that every label picks up the new language.
-        Singleton<GameServices>.Instance.SceneService.LoadScene(Singleton<GameServices>.Instance.SceneService.GetCurrentModeName());
+        Singleton<GameServices>.Instance.SceneService.LoadGameMode(Singleton<GameServices>.Instance.SceneService.GetCurrentModeName());
     }
 	#endregion
 }

@@ -346,7 +346,7 @@ public class MSCharacterCustomizationManager : BasePanel
         if(restoringOptions)
         {
             // Look up the confirm sound
-            int confirmSoundID = Singleton<GameServices>.Instance.musicPlayer.GetSoundID("SFX_Valid");
+            int confirmSoundID = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Valid");
         }
         else
         {
@@ -491,7 +491,7 @@ public class MSCharacterCustomizationManager : BasePanel
         StoreOptions(true);
 
         // Go direct to game
-        Singleton<GameServices>.Instance.SceneService.LoadScene(GetRequestedGameMode());
+        Singleton<GameServices>.Instance.SceneService.LoadGameMode(GetRequestedGameMode());
     }
 
 	/// <summary>

@@ -16,8 +16,8 @@ public class MSPauseState : AGameState
         IsPausable = true;
         if (HudManager != null)
         {
-            HudManager.vj(true);
-            HudManager.vj(HudManager.PausePanel);
+            HudManager.SetOverlayVisible(true);
+            HudManager.ShowPanel(HudManager.PausePanel);
         }
         // Freezing time also stops CameraShaker and any deltaTime-based movement.
         UnityEngine.Time.timeScale = 0f;
@@ -28,7 +28,7 @@ public class MSPauseState : AGameState
         {
             // Cleared first so the scene change is requested only once; -1 means no next state.
             this._quitMenu = false;
-            Core.Singleton<Core.GameServices>.Instance.SceneService.__ne52d9c508c502347344d8c07("MenuGameMode");
+            Core.Singleton<Core.GameServices>.Instance.SceneService.LoadGameMode("MenuGameMode");
             return -1;
         }
         if (this._resumeGame)

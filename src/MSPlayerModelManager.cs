@@ -29,15 +29,15 @@ public class MSPlayerModelManager : MonoBehaviour
         femalePhotoModel.SetActive(false);
 
         // Settings come from the current profile, keyed by the active name.
-        GameProfile activeData = GameServices.Instance.profileService.avx();
-        string activeName = GameServices.Instance.SceneService.ud();
+        GameProfile activeData = GameServices.Instance.profileService.GetGameProfile();
+        string activeName = GameServices.Instance.SceneService.GetCurrentModeName();
 
         FaceRecord faceData;
-        EGender gender = activeData.ModeProfiles[activeName].avq;
+        EGender gender = activeData.ModeProfiles[activeName].Gender;
         // Any gender other than Female uses the male models.
         if (gender == EGender.Female)
         {
-            faceData = activeData.ModeProfiles[activeName].avs;
+            faceData = activeData.ModeProfiles[activeName].FemaleFace;
             if (faceData.HasPhoto)
             {
                 activeModel = femalePhotoModel;
@@ -49,7 +49,7 @@ public class MSPlayerModelManager : MonoBehaviour
         }
         else
         {
-            faceData = activeData.ModeProfiles[activeName].avr;
+            faceData = activeData.ModeProfiles[activeName].MaleFace;
             if (faceData.HasPhoto)
             {
                 activeModel = malePhotoModel;

@@ -46,10 +46,10 @@ public class MSTutorialState : AGameState
         HidePreviousButton();
         if (HudManager != null)
         {
-            this.HudManager.SetPage(true);
+            this.HudManager.SetOverlayVisible(true);
             // SwitchTip runs only when a HudManager exists, so the label keeps its old text
             // without one.
-            this.HudManager.SetPage(this.HudManager.TutorialPanel);
+            this.HudManager.ShowPanel(this.HudManager.TutorialPanel);
             this.SwitchTip();
         }
         

@@ -568,37 +568,37 @@ public class MenuRoot : MonoBehaviour {
 
 	private void QueryQuit()
 	{
-		BKMessageBoxData Data = new BKMessageBoxData();
-		Data.Type = BKMessageBoxType.MBT_YesNo;
+		MessageBoxData Data = new MessageBoxData();
+		Data.Type = MessageBoxType.MBT_YesNo;
 		Data.MessageBoxText = "MENU_QUIT_QUERY";
-		BKMessageBox.DisplayMessageBox( Data );
-		BKMessageBox.OnMessageBoxResult += OnQuitResult;
+		MessageBox.DisplayMessageBox( Data );
+		MessageBox.OnMessageBoxResult += OnQuitResult;
 	}
 		
-	private void OnQuitResult( BKMessageBoxResult Result )
+	private void OnQuitResult( MessageBoxResult Result )
 	{
-		if( Result == BKMessageBoxResult.MBR_Yes )
+		if( Result == MessageBoxResult.MBR_Yes )
 		{
 			SetState( MenuState.Quit );
 		}
 
 		// Unsubscribed on every answer, so a later box can't trigger a quit.
-		BKMessageBox.OnMessageBoxResult -= OnQuitResult;
+		MessageBox.OnMessageBoxResult -= OnQuitResult;
 	}
 
 	private void AskAppExitConfirmation()
 	{
-		BKMessageBoxData Data = new BKMessageBoxData();
-		Data.Type = BKMessageBoxType.MBT_YesNo;
+		MessageBoxData Data = new MessageBoxData();
+		Data.Type = MessageBoxType.MBT_YesNo;
 		Data.MessageBoxText = "MENU_EXIT_QUERY";
 
-		BKMessageBox.DisplayMessageBox( Data );
-		BKMessageBox.OnMessageBoxResult += OnExitResult;
+		MessageBox.DisplayMessageBox( Data );
+		MessageBox.OnMessageBoxResult += OnExitResult;
 	}
 
-	private void OnExitResult( BKMessageBoxResult Result )
+	private void OnExitResult( MessageBoxResult Result )
 	{
-		if( Result == BKMessageBoxResult.MBR_Yes )
+		if( Result == MessageBoxResult.MBR_Yes )
 		{
 			if( onAppCustomExit != null )
 			{
@@ -611,7 +611,7 @@ public class MenuRoot : MonoBehaviour {
 			onAppCustomExit			= null;
 		}
 
-		BKMessageBox.OnMessageBoxResult -= OnExitResult;
+		MessageBox.OnMessageBoxResult -= OnExitResult;
 	}
 
 	/// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using Core;
 
 /// <summary>
-/// Shows the box described by BKMessageBox.CurrentData. After an answer it fades out, then reports
+/// Shows the box described by MessageBox.CurrentData. After an answer it fades out, then reports
 /// the answer upwards.
 /// </summary>
 public class MessageBoxPanel : MonoBehaviour {
@@ -15,7 +15,7 @@ public class MessageBoxPanel : MonoBehaviour {
 	public UILocalize YesButtonLabel;
 	public UILocalize NoButtonLabel;
 
-	private BKMessageBoxResult mResult = BKMessageBoxResult.MBR_None;
+	private MessageBoxResult mResult = MessageBoxResult.MBR_None;
 	private UITweener ForwardTweener;
 	private bool ClosingStarted = false;
 	private MenuRoot MRInstance;
@@ -59,19 +59,19 @@ public class MessageBoxPanel : MonoBehaviour {
 
 	void OnEnable()
 	{
-		switch( BKMessageBox.CurrentData.Type )
+		switch( MessageBox.CurrentData.Type )
 		{
-		case BKMessageBoxType.MBT_NoButton:
+		case MessageBoxType.MBT_NoButton:
 			NoButtonPanel.SetActive( true );
 			OneButtonPanel.SetActive( false );
 			TwoButtonsPanel.SetActive( false );
 			break;
-		case BKMessageBoxType.MBT_OK:
+		case MessageBoxType.MBT_OK:
 			NoButtonPanel.SetActive( false );
 			OneButtonPanel.SetActive( true );
 			TwoButtonsPanel.SetActive( false );
 			break;
-		case BKMessageBoxType.MBT_YesNo:
+		case MessageBoxType.MBT_YesNo:
 			NoButtonPanel.SetActive( false );
 			OneButtonPanel.SetActive( false );
 			TwoButtonsPanel.SetActive( true );
@@ -79,16 +79,16 @@ public class MessageBoxPanel : MonoBehaviour {
 		};
 
 		// "Default" selects the stock key. Button1Text labels both the OK and the Yes button.
-		if( BKMessageBox.CurrentData.Button1Text != "Default" )
+		if( MessageBox.CurrentData.Button1Text != "Default" )
 		{
 			if( OKButtonLabel )
 			{
-				OKButtonLabel.key = BKMessageBox.CurrentData.Button1Text;
+				OKButtonLabel.key = MessageBox.CurrentData.Button1Text;
 				OKButtonLabel.Localize();
 			}
 			if( YesButtonLabel )
 			{
-				YesButtonLabel.key = BKMessageBox.CurrentData.Button1Text;
+				YesButtonLabel.key = MessageBox.CurrentData.Button1Text;
 				YesButtonLabel.Localize();
 			}
 		}
@@ -106,11 +106,11 @@ public class MessageBoxPanel : MonoBehaviour {
 			}
 		}
 
-		if( BKMessageBox.CurrentData.Button2Text != "Default" )
+		if( MessageBox.CurrentData.Button2Text != "Default" )
 		{
 			if( NoButtonLabel )
 			{
-				NoButtonLabel.key = BKMessageBox.CurrentData.Button2Text;
+				NoButtonLabel.key = MessageBox.CurrentData.Button2Text;
 				NoButtonLabel.Localize();
 			}
 		}
@@ -138,18 +138,18 @@ public class MessageBoxPanel : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if( BKMessageBox.CurrentData.ShouldUpdate )
+		if( MessageBox.CurrentData.ShouldUpdate )
 		{
 			UpdateText();
-			BKMessageBox.CurrentData.ShouldUpdate = false;
+			MessageBox.CurrentData.ShouldUpdate = false;
 		}
-		else if( BKMessageBox.CurrentData.NeedToClose )
+		else if( MessageBox.CurrentData.NeedToClose )
 		{
 			// ClosingStarted makes a close request be handled only once.
 			if( !ClosingStarted )
 			{
-				ResultSelected( BKMessageBoxResult.MBR_Close );
-				BKMessageBox.CurrentData.NeedToClose = false;
+				ResultSelected( MessageBoxResult.MBR_Close );
+				MessageBox.CurrentData.NeedToClose = false;
 				ClosingStarted = true;
 			}
 		}
@@ -160,15 +160,15 @@ public class MessageBoxPanel : MonoBehaviour {
 		{
 			if( Input.GetKeyDown( KeyCode.Escape ) )
 			{
-				BKMessageBoxType type = BKMessageBox.CurrentData.Type;
+				MessageBoxType type = MessageBox.CurrentData.Type;
 
 				switch( type )
 				{
-				case BKMessageBoxType.MBT_OK:
-					ResultSelected( BKMessageBoxResult.MBR_OK );
+				case MessageBoxType.MBT_OK:
+					ResultSelected( MessageBoxResult.MBR_OK );
 					break;
-				case BKMessageBoxType.MBT_YesNo:
-					ResultSelected( BKMessageBoxResult.MBR_No );
+				case MessageBoxType.MBT_YesNo:
+					ResultSelected( MessageBoxResult.MBR_No );
 					break;
 				}
 			}
@@ -177,13 +177,13 @@ public class MessageBoxPanel : MonoBehaviour {
 
 	private void UpdateText()
 	{
-		MessageBoxLabel.key = BKMessageBox.CurrentData.MessageBoxText;
+		MessageBoxLabel.key = MessageBox.CurrentData.MessageBoxText;
 		MessageBoxLabel.Localize();
 	}
 
 	void ForwardTweenFinished()
 	{
-		if( mResult != BKMessageBoxResult.MBR_None )
+		if( mResult != MessageBoxResult.MBR_None )
 		{
 			// ShouldDestroyMessageBox must be on this object or an ancestor.
 			SendMessageUpwards( "ShouldDestroyMessageBox", mResult );
@@ -192,25 +192,25 @@ public class MessageBoxPanel : MonoBehaviour {
 
 	private void OnOK()
 	{
-		ResultSelected( BKMessageBoxResult.MBR_OK );
+		ResultSelected( MessageBoxResult.MBR_OK );
 	}
 
 	private void OnYes()
 	{
-		ResultSelected( BKMessageBoxResult.MBR_Yes );
+		ResultSelected( MessageBoxResult.MBR_Yes );
 	}
 
 	private void OnNo()
 	{
-		ResultSelected( BKMessageBoxResult.MBR_No );
+		ResultSelected( MessageBoxResult.MBR_No );
 	}
 
 	/// <summary>
 	/// The first answer wins; later clicks during the fade-out are ignored.
 	/// </summary>
-	private void ResultSelected( BKMessageBoxResult Result )
+	private void ResultSelected( MessageBoxResult Result )
 	{
-		if( mResult == BKMessageBoxResult.MBR_None )
+		if( mResult == MessageBoxResult.MBR_None )
 		{
 			mResult = Result;
 

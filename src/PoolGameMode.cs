@@ -26,13 +26,13 @@ class PoolGameMode : ARaceGame
 	public override void OnPlayStateEnter ()
 	{
 		base.OnPlayStateEnter ();
-		Singleton<GameServices>.Instance.musicPlayer.AddFX("SFX_Dive");
+		Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Dive");
 	}
 
 
 	// Signals
 	internal void UpdateActivityMeter(float activity)
 	{
-		((PoolUIManager)uiManager).UpdateActivityBar(activity);
+		((PoolUIManager)uiManager).SetSpeedIndicator(activity);
 	}
 }

@@ -98,7 +98,7 @@ internal class PoolPlayState: GamePlayState, IFinishLineCallBack
 
 
 
-        ui = true;
+        IsPausable = true;
 
 
 
@@ -310,7 +310,7 @@ internal class PoolPlayState: GamePlayState, IFinishLineCallBack
 
     {
 
-        Singleton<GameServices>.Instance.sceneService.LoadScene ("PoolGameMode");
+        Singleton<GameServices>.Instance.SceneService.LoadGameMode("PoolGameMode");
 
     }
 

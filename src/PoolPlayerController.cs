@@ -54,13 +54,13 @@ public class PoolPlayerController : MonoBehaviour, IRaceController
 	private void OnCheatEnter()
 	{
 		_cheatPenalty = cheatPenaltyDuration;
-		_swimmerScript.racerIndicator.SetCheating(true);
+		_swimmerScript.RaceGame.ShowActivityWarning(true);
 	}
 
 	private void OnCheatExit()
 	{
 		activitySequence.Reset(true);
-		_swimmerScript.racerIndicator.SetCheating(false);
+		_swimmerScript.RaceGame.ShowActivityWarning(false);
 	}
 
 	void Update()

@@ -19,7 +19,7 @@ public class PoolSwimmerAnimationEvent : MonoBehaviour
 
 	private void OnDivingSplash()
 	{
-		Singleton<GameServices>.Instance.musicPlayer.AddFX("SFX_Dive");
+		Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Dive");
 		fxManager.PlayDiveSplash();
 	}
 }

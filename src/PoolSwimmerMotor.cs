@@ -2,7 +2,7 @@ using UnityEngine;
 using Core;
 
 /// <summary>
-/// Moves a swimmer along z at _speed until it crosses the finish line, after which m_isOnline
+/// Moves a swimmer along z at currentSpeed until it crosses the finish line, after which speedLocked
 /// freezes movement.
 /// </summary>
 class PoolSwimmerMotor : ARacerMotor
@@ -16,9 +16,9 @@ class PoolSwimmerMotor : ARacerMotor
 	void Start()
 	{
 		// This takes the player or AI controller found on the same object.
-		_controllerModule = (IRaceController)GetComponent(typeof(IRaceController));
+		raceController = (IRaceController)GetComponent(typeof(IRaceController));
 		
-		if (_controllerModule == null)
+		if (raceController == null)
 		{
 			enabled = false;
 			Debug.LogError("No IRaceController component found");
@@ -44,9 +44,9 @@ class PoolSwimmerMotor : ARacerMotor
 
 	void Update()
 	{
-		if (m_isOnline == false)
+		if (speedLocked == false)
 		{
-			transform.Translate(new Vector3(0,0,_speed * Time.deltaTime));
+			transform.Translate(new Vector3(0,0,currentSpeed * Time.deltaTime));
 
 
 			// HUD Status bar update
@@ -60,43 +60,43 @@ class PoolSwimmerMotor : ARacerMotor
 				{
 					// The meter shows the share of the speed range above base. For example, speed
 					// 2.7 with base 0.4 and max 5 gives 0.5.
-					float _defaultSpeed = _speed - player.baseSpeed;
+					float _defaultSpeed = currentSpeed - player.baseSpeed;
 					float _maxFromDefaultSpeed = player.maxSpeed - player.baseSpeed;
 					float _percent = _defaultSpeed / _maxFromDefaultSpeed;
 
-					((PoolGameMode)_game).UpdateActivityMeter(_percent);
+					((PoolGameMode)raceGame).UpdateActivityMeter(_percent);
 				}
 			}
 		}
 	}
 	
-	internal override void BeginActivity()
+	internal void BeginActivity()
 	{
 		fxManager.SetState(PoolSwimmerFXManager.State.Enable);
-		_controllerModule.ActivateInput();
+		raceController.ActivateInput();
 	}
 	
-	internal override void EndActivity()
+	internal void EndActivity()
 	{
-		_controllerModule.DeactivateInput();
+		raceController.DeactivateInput();
 	}
 	
 	public void UpdateSpeed(float newSpeed)
 	{
-		if (m_isOnline == false)
+		if (speedLocked == false)
 		{
-			_speed = newSpeed;
+			currentSpeed = newSpeed;
 			// Animation playback speed follows swim speed.
-			_diveAnimator.speed = _speed;
+			motorAnimator.speed = currentSpeed;
 			fxManager.SetSpeed(newSpeed);
 		}
 	}
 	
 	private void SeekAnimator()
 	{
-		_diveAnimator = (Animator)GetComponentInChildren(typeof(Animator));
+		motorAnimator = (Animator)GetComponentInChildren(typeof(Animator));
 		
-		if (!_diveAnimator)
+		if (!motorAnimator)
 		{
 			Debug.LogError("No Animator found");
 		}
@@ -109,9 +109,9 @@ class PoolSwimmerMotor : ARacerMotor
 		// ignoring calls.
 		UpdateSpeed(0);
 
-		m_isOnline = false;
+		speedLocked = false;
 		
-		_diveAnimator.speed = 1;
+		motorAnimator.speed = 1;
 		
 		fxManager.SetState(PoolSwimmerFXManager.State.Disabled);
 		fxManager.SetSpeed(1);
@@ -122,89 +122,91 @@ class PoolSwimmerMotor : ARacerMotor
 	
 	void OnArmSplashing()
 	{
-		int swimFxId = Singleton<GameServices>.Instance.musicPlayer.AddFX("SFX_Swimming", gameObject);
+		int swimFxId = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Swimming", gameObject);
 	}
 	
 	
 	// ONLINE
 	public override void OnFinishLineTrigger()
 	{
-		// Speed must be zeroed before m_isOnline is set, because UpdateSpeed does nothing once
+		// Speed must be zeroed before speedLocked is set, because UpdateSpeed does nothing once
 		// online.
 		UpdateSpeed(0);
 
-		m_isOnline = true;
+		speedLocked = true;
 
-		_diveAnimator.SetTrigger("Finished");
+		motorAnimator.SetTrigger("Finished");
 
-		_diveAnimator.speed = 1;
+		motorAnimator.speed = 1;
 
 		fxManager.SetState(PoolSwimmerFXManager.State.Quiet);
 		fxManager.SetSpeed(1);
 
 		// The returned finishing place selects the result animation.
-		m_numSwimStyle = _game.NotifyFinishLineTriggered(gameObject);
+		m_numSwimStyle = raceGame.NotifyFinishLineTriggered(gameObject);
 		
 		EndActivity();
 	}
 	
-	internal override void OnDive()
+	internal override void OnRaceStarted()
 	{
-		_diveAnimator.SetTrigger("Diving");
+		motorAnimator.SetTrigger("Diving");
 	}
 	
-	internal override void OnIdle(){}
+	internal override void OnIntroEntered(){}
 	
-	internal override void OnSwim()
+	internal override void OnPlayEntered()
 	{
 		BeginActivity();
-		_diveAnimator.SetTrigger ("Swimming");
+		motorAnimator.SetTrigger ("Swimming");
 	}
 
-	internal override void Stop()
+	internal override void OnGameEnter()
 	{
 		EndActivity();
 	}
 	
-	internal override void OnPause()	{}
-	internal override void OnPauseExit()	{}
-	internal override void OnReady()	{}
-	internal override void OnRaceUpdate()	{}
+	internal override void OnPauseEntered()	{}
+	internal override void OnPauseExited()	{}
+	internal override void OnRaceSetup()	{}
+	internal override void OnOutroEntered()	{}
+	internal override void OnIntroExited()	{}
+	internal override void OnPlayExited()	{}
+	internal override void OnOutroExited()	{}
 	
-	internal override void OnResultEnter()
+	internal override void OnResultEntered()
 	{
-		((Animator)_diveAnimator).enabled = false;
-		((Animator)_diveAnimator).enabled = true;
+		((Animator)motorAnimator).enabled = false;
+		((Animator)motorAnimator).enabled = true;
 		
 		switch (m_numSwimStyle)
 		{
 		case 1:
-			_diveAnimator.SetTrigger("First");
+			motorAnimator.SetTrigger("First");
 			break;
 		case 2:
-			_diveAnimator.SetTrigger("Second");
+			motorAnimator.SetTrigger("Second");
 			break;
 		case 3:
-			_diveAnimator.SetTrigger("Third");
+			motorAnimator.SetTrigger("Third");
 			break;
 		// Any place other than 1 to 3 uses the fourth animation.
 		default:
-			_diveAnimator.SetTrigger("Fourth");
+			motorAnimator.SetTrigger("Fourth");
 			break;
 		}
 		
 		fxManager.SetState(PoolSwimmerFXManager.State.Disabled);
 	}
 	
-	internal override void ResetIfRequested()
+	internal override void OnResultExited()
 	{
-		if (_game.GetCurrentState() != null)
+		if (raceGame.GetCurrentState() != null)
 		{	
 			ResetSwimmer();
 			
-			_diveAnimator.SetTrigger("Reset");
+			motorAnimator.SetTrigger("Reset");
 		}
 	}
-	
-	internal override void OnCleanup() {}
+
 }

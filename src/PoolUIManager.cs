@@ -236,9 +236,9 @@ public class PoolUIManager : MonoBehaviour, IRaceUIManager{
 
 
 
-        GameProfile _profile = Singleton<GameServices>.Instance.profileService.GetCurrentProfile ();
+        GameProfile _profile = Singleton<GameServices>.Instance.profileService.GetGameProfile();
 
-        string _modeKey = Singleton<GameServices>.Instance.sceneService.GetCurrentModeKey ();
+        string _modeKey = Singleton<GameServices>.Instance.SceneService.GetCurrentModeName();
 
         ModeProfile _modeProfile = _profile.ModeProfiles [_modeKey];
 
@@ -248,7 +248,7 @@ public class PoolUIManager : MonoBehaviour, IRaceUIManager{
 
         resultTimerLabel.text = ScoreRecord.FormatTime (a_newTime);
 
-        bestTimerLabel.text = _bestScore.ToDisplayString();
+        bestTimerLabel.text = _bestScore.GetCompletionTime();
 
 
 

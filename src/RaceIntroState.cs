@@ -52,7 +52,7 @@ internal class RaceIntroState: IntroState
 
         base.OnEnter ();
 
-        ui = true;
+        IsPausable = true;
 
 
 

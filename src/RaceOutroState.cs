@@ -41,7 +41,7 @@ internal class RaceOutroState: OutroState
 
 
 
-        ui = true;
+        IsPausable = true;
 
 
 
@@ -67,9 +67,9 @@ internal class RaceOutroState: OutroState
 
         {
 
-            HudManager.Show(true);
+            HudManager.SetOverlayVisible(true);
 
-            HudManager.Show(HudManager.OutroPanel);
+            HudManager.ShowPanel(HudManager.OutroPanel);
 
         }
 

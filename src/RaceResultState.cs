@@ -40,7 +40,7 @@ public class RaceResultState: ResultState
 
         base.OnEnter ();
 
-        ui = true;
+        IsPausable = true;
 
 
 
@@ -144,7 +144,7 @@ public class RaceResultState: ResultState
 
 
 
-    internal override void OnResultDisplayed ()
+    internal override void DisplayResultPanel ()
 
     {
 

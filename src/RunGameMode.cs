@@ -33,5 +33,5 @@ class RunGameMode : ARaceGame
         (uiManager as RunUIManager).SetSpeedIndicatorAngle(normSpeed);
     }
 
-    internal override int GameModeId { get { return 2769; } }
+    internal override int ModeId { get { return 2769; } }
 }

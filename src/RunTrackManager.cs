@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -13,9 +14,20 @@ public class RunTrackManager : MonoBehaviour
 
 	public int length = 3;
 	public int hurdleCount = 10;
+
+	private List<GameObject> built = new List<GameObject>();
 	
-	void Awake()
+	/// <summary>
+	/// Builds the segments and hurdle rows afresh, removing those of the previous build.
+	/// </summary>
+	public void Generate()
 	{
+		foreach (GameObject previous in built)
+		{
+			Destroy(previous);
+		}
+		built.Clear();
+
 		// A zero length skips both the segments and the hurdles.
 		if (length == 0)
 		{
@@ -29,6 +41,7 @@ public class RunTrackManager : MonoBehaviour
 			
 			temp.transform.position = new Vector3(0f, 0f, -i * 50);
 			temp.transform.parent = transform;
+			built.Add(temp);
 		}
 		
 		end.transform.position = new Vector3(0f, 0f, -length * 50);
@@ -48,18 +61,22 @@ public class RunTrackManager : MonoBehaviour
             GameObject tempHurdleAI = Instantiate(hurdleAIPrefab) as GameObject;
             tempHurdleAI.transform.position = new Vector3(-16.5f, 0f, -i * hurdleInterval);
 			tempHurdleAI.transform.parent = hurdleParent.transform;
+			built.Add(tempHurdleAI);
 
             GameObject tempHurdlePlayer = Instantiate(hurdlePlayerPrefab) as GameObject;
             tempHurdlePlayer.transform.position = new Vector3(-18.75f, 0f, -i * hurdleInterval);
 			tempHurdlePlayer.transform.parent = hurdleParent.transform;
+			built.Add(tempHurdlePlayer);
 
             GameObject tempHurdleAI1 = Instantiate(hurdleAIPrefab) as GameObject;
             tempHurdleAI1.transform.position = new Vector3(-21.25f, 0f, -i * hurdleInterval);
 			tempHurdleAI1.transform.parent = hurdleParent.transform;
+			built.Add(tempHurdleAI1);
 
             GameObject tempHurdleAI2 = Instantiate(hurdleAIPrefab) as GameObject;
             tempHurdleAI2.transform.position = new Vector3(-23.25f, 0f, -i * hurdleInterval);
 			tempHurdleAI2.transform.parent = hurdleParent.transform;
+			built.Add(tempHurdleAI2);
         }
 	}
 }

@@ -54,8 +54,8 @@ public class RunUIManager : MonoBehaviour, IRaceUIManager
         {
             // The text from ConvertToString must contain a space. The seconds go in the first part
             // and the rest goes in the second label.
-            playSecTimerLabel.text = ScoreRecord.ConvertToString(newTimer).Split(' ')[0];
-            playMilliTimerLabel.text = ScoreRecord.ConvertToString(newTimer).Split(' ')[1];
+            playSecTimerLabel.text = ScoreRecord.FormatTime(newTimer).Split(' ')[0];
+            playMilliTimerLabel.text = ScoreRecord.FormatTime(newTimer).Split(' ')[1];
         }
     }
 
@@ -134,14 +134,14 @@ public class RunUIManager : MonoBehaviour, IRaceUIManager
 			newHighScoreSprite.SetActive(false);
 		}
 		
-		GameProfile scoreTable = Singleton<GameServices>.Instance.profileService.GetProfile();
-		string selectedSport = Singleton<GameServices>.Instance.SceneService.GetSelectedSportName();
+		GameProfile scoreTable = Singleton<GameServices>.Instance.profileService.GetGameProfile();
+		string selectedSport = Singleton<GameServices>.Instance.SceneService.GetCurrentModeName();
 		
 		// The selected sport's name must be a key in ModeProfiles.
-		ScoreRecord bestSequenceSportResult = scoreTable.ModeProfiles[selectedSport].bestSequenceResult;
+		ScoreRecord bestSequenceSportResult = scoreTable.ModeProfiles[selectedSport].Scores;
 
-        resultTimerLabel.text = ScoreRecord.ConvertToString(a_newTime);
-		bestTimerLabel.text = bestSequenceSportResult.GetScoreBoardString();
+        resultTimerLabel.text = ScoreRecord.FormatTime(a_newTime);
+		bestTimerLabel.text = bestSequenceSportResult.GetCompletionTime();
 		
 		// Ranks 1 to 3 get gold, silver and bronze. Any other value, including 0, gets the
 		// chocolate medal.

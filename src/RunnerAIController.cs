@@ -114,14 +114,14 @@ public class RunnerAIController : MonoBehaviour, IRaceController, IHurdleHandler
             StartPenalty();
             _racerMotor.animator.SetTrigger("Fail");
 
-            int sfxImpactID = Singleton<GameServices>.Instance.musicPlayer.Play("SFX_Impact", gameObject);
+            int sfxImpactID = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Impact", gameObject);
         }
         else
         {
             Event = RunAIHurdleMotor.HurdleEvent.Kicked;
             StartHardPenalty();
 
-            int sfxImpactID = Singleton<GameServices>.Instance.musicPlayer.Play("SFX_Impact", gameObject);
+            int sfxImpactID = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Impact", gameObject);
         }
 
         // source must carry a RunAIHurdleMotor.

@@ -133,12 +133,12 @@ class RunnerMotor : ARacerMotor
 
     private void OnFootStep()
     {
-        int sfxStepID = Singleton<GameServices>.Instance.musicPlayer.Play("SFX_Step", gameObject);
+        int sfxStepID = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Step", gameObject);
     }
 
     private void OnJumpLanding()
     {
-        int sfxStepID = Singleton<GameServices>.Instance.musicPlayer.Play("SFX_Step", gameObject);
+        int sfxStepID = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Step", gameObject);
     }
 
     internal override void OnRaceSetup()

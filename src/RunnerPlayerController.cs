@@ -201,7 +201,7 @@ public class RunnerPlayerController : MonoBehaviour, IRaceController, IHurdleHan
                     try
                     {
                         UnityEngine.Camera.main.GetComponent<CameraShaker>().DoShake(.1f, 0.2f);
-                        int sfxImpactID = Singleton<GameServices>.Instance.musicPlayer.Play("SFX_Impact", gameObject);
+                        int sfxImpactID = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Impact", gameObject);
                     }
                     catch
                     { }
@@ -209,7 +209,7 @@ public class RunnerPlayerController : MonoBehaviour, IRaceController, IHurdleHan
 
                 case RunAIHurdleMotor.HurdleEvent.Touched:
                     _racer.animator.SetTrigger("Jump");
-                    int sfxGoodID = Singleton<GameServices>.Instance.musicPlayer.Play("SFX_Good");
+                    int sfxGoodID = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Good");
                     break;
 
                 case RunAIHurdleMotor.HurdleEvent.Falling:
@@ -219,7 +219,7 @@ public class RunnerPlayerController : MonoBehaviour, IRaceController, IHurdleHan
                     try
                     {
                         UnityEngine.Camera.main.GetComponent<CameraShaker>().DoShake(.075f, 0.15f);
-                        int sfxImpactID = Singleton<GameServices>.Instance.musicPlayer.Play("SFX_Impact", gameObject);
+                        int sfxImpactID = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Impact", gameObject);
                     }
                     catch
                     { }
@@ -227,7 +227,7 @@ public class RunnerPlayerController : MonoBehaviour, IRaceController, IHurdleHan
 
                 case RunAIHurdleMotor.HurdleEvent.None:
                     _racer.animator.SetTrigger("Jump");
-                    int sfxJumpID = Singleton<GameServices>.Instance.musicPlayer.Play("SFX_Good");
+                    int sfxJumpID = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Good");
                     break;
 
                 default:
@@ -252,7 +252,7 @@ public class RunnerPlayerController : MonoBehaviour, IRaceController, IHurdleHan
             _lastComparedHurdle = source;
             source.GetComponent<RunPlayerHurdleMotor>().BindHandler(this, _racer);
 
-            int sfxBadID = Singleton<GameServices>.Instance.musicPlayer.Play("SFX_Alert");
+            int sfxBadID = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Alert");
 
             _hurdleChecked = true;
             _lastHurdleEvent = RunAIHurdleMotor.HurdleEvent.Falling;

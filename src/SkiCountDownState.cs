@@ -31,7 +31,7 @@ internal class SkiCountDownState : AGameState
         base.OnEnter();
         IsPausable = true;
         if (HudManager != null)
-            HudManager.Activate(true);
+            HudManager.SetOverlayVisible(true);
         ResetCountDown();
     }
 

@@ -23,7 +23,7 @@ public class SkiFxManager : MonoBehaviour
 		{
 			p.enableEmission=false;
 		}
-		Singleton<GameServices>.Instance.musicPlayer.StopSoundInstance(skiingSoundInstanceId);
+		Singleton<GameServices>.Instance.musicPlayer.StopSound(skiingSoundInstanceId);
 	}
 
 	public void StartFX()
@@ -53,6 +53,6 @@ public class SkiFxManager : MonoBehaviour
 		if (!enabled) {
 			return;
 		}
-		bool soundFound = Singleton<GameServices>.Instance.musicPlayer.StopSoundInstance(skiingSoundInstanceId);
+		bool soundFound = Singleton<GameServices>.Instance.musicPlayer.StopSound(skiingSoundInstanceId);
 	}
 }

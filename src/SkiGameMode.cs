@@ -126,18 +126,18 @@ class SkiGameMode : MSAGameMode
 			newScoreRank=1;
 		}
 		
-		GameProfile profile = Singleton<GameServices>.Instance.profileService.GetProfile();
-		string sceneName = Singleton<GameServices>.Instance.sceneService.GetCurrentSceneName();
+		GameProfile profile = Singleton<GameServices>.Instance.profileService.GetGameProfile();
+		string sceneName = Singleton<GameServices>.Instance.SceneService.GetCurrentModeName();
 		
-		ScoreRecord prevResults = profile.ModeProfiles[sceneName].BestScore;
+		ScoreRecord prevResults = profile.ModeProfiles[sceneName].Scores;
 		// An empty stored score counts as no record. The stored value is parsed as a float and
 		// replaced only when the new score is strictly higher.
 		if (prevResults.RawScore.Length == 0 || float.Parse(prevResults.RawScore) < sessionScore)
 		{
 			isNewHighScore=true;
 			// The profile is saved only when a new best is set.
-			profile.ModeProfiles[sceneName].BestScore = new ScoreRecord(sessionScore.ToString(), newScoreRank);
-			Singleton<GameServices>.Instance.profileService.Save();
+			profile.ModeProfiles[sceneName].Scores = new ScoreRecord(sessionScore.ToString(), newScoreRank);
+			Singleton<GameServices>.Instance.profileService.SaveCurrentProfile();
 		}
 		else
 		{
@@ -164,7 +164,7 @@ class SkiGameMode : MSAGameMode
 
     public virtual void OnResultStateEnter()
     {
-		Singleton<GameServices>.Instance.musicPlayer.MuteSoundBuses(musicTrackId, true);
+		Singleton<GameServices>.Instance.musicPlayer.StopSound(musicTrackId, true);
         // This reads newScoreRank and isNewHighScore, so RefreshScore must run before entering the
         // result state.
         skiUIManager.UpdateResult(sessionScore, isNewHighScore, newScoreRank);
@@ -259,15 +259,15 @@ class SkiGameMode : MSAGameMode
 		else
 			newScoreRank=1;
 		
-		GameProfile profile = Singleton<GameServices>.Instance.profileService.GetProfile();
-		string sceneName = Singleton<GameServices>.Instance.sceneService.GetCurrentSceneName();
+		GameProfile profile = Singleton<GameServices>.Instance.profileService.GetGameProfile();
+		string sceneName = Singleton<GameServices>.Instance.SceneService.GetCurrentModeName();
 		
-		ScoreRecord prevResults = profile.ModeProfiles[sceneName].BestScore;
+		ScoreRecord prevResults = profile.ModeProfiles[sceneName].Scores;
 		if (prevResults.RawScore.Length == 0 || float.Parse(prevResults.RawScore) < a_newScore)
 		{
 			isNewHighScore=true;
-			profile.ModeProfiles[sceneName].BestScore = new ScoreRecord(a_newScore.ToString(), newScoreRank);
-			Singleton<GameServices>.Instance.profileService.Save();
+			profile.ModeProfiles[sceneName].Scores = new ScoreRecord(a_newScore.ToString(), newScoreRank);
+			Singleton<GameServices>.Instance.profileService.SaveCurrentProfile();
 		}
 		else
 		{

@@ -46,13 +46,13 @@ class SkiOutroState : OutroState {
 		}
 
 		if(HudManager != null)
-			HudManager.SetPanel(HudManager.IntroPanel);
+			HudManager.ShowPanel(HudManager.IntroPanel);
 		
 		cameraToActivate.gameObject.SetActive(true);
 		cameraMover.GetComponent<Animator>().enabled = true;
 		
 		if(HudManager != null)
-			HudManager.SetPanel(HudManager.OutroPanel);
+			HudManager.ShowPanel(HudManager.OutroPanel);
 
 		m_gameMode = GetComponent<SkiGameMode>();		
 		m_gameMode.OnOutroStateEnter();

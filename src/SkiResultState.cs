@@ -54,7 +54,7 @@ public class SkiResultState : ResultState {
 		// request only fires once; -1 is returned in place of a state id.
 		if(m_exitGame)
 		{
-			Singleton<GameServices>.Instance.SceneService.EnterGameMode("MenuGameMode");
+			Singleton<GameServices>.Instance.SceneService.LoadGameMode("MenuGameMode");
 			m_exitGame = false;
 
 			return -1;
@@ -86,7 +86,7 @@ public class SkiResultState : ResultState {
 	
 	public void OnPlayAgainButtonPressed()
 	{
-		Singleton<GameServices>.Instance.SceneService.EnterGameMode("SkiGameMode");
+		Singleton<GameServices>.Instance.SceneService.LoadGameMode("SkiGameMode");
 	}
 	
 	internal override void DisplayResultPanel()

@@ -60,12 +60,12 @@ class SkiUIManager : MonoBehaviour
 			newHighScoreSprite.SetActive(false);
 		}
 		
-		GameProfile profile = Singleton<GameServices>.Instance.profileService.GetProfile();
-		string sceneName = Singleton<GameServices>.Instance.sceneService.GetCurrentSceneName();
+		GameProfile profile = Singleton<GameServices>.Instance.profileService.GetGameProfile();
+		string sceneName = Singleton<GameServices>.Instance.SceneService.GetCurrentModeName();
 		
 		// When called after HandleNewScore, this record already holds the new score if it was a
 		// best.
-		ScoreRecord prevResults = profile.ModeProfiles[sceneName].BestScore;
+		ScoreRecord prevResults = profile.ModeProfiles[sceneName].Scores;
 
         resultLabel.text = a_newScore.ToString();
         bestResultLabel.text = prevResults.RawScore.ToString();
@@ -73,19 +73,19 @@ class SkiUIManager : MonoBehaviour
         {
             case 1:
                 medalSprite.spriteName = "MotionSport_hud_trophee_or";
-                int sfxFirst = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_First", false, true);
+                int sfxFirst = Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_First", false, true);
                 break;
             case 2:
                 medalSprite.spriteName = "MotionSport_hud_trophee_argent";
-                Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Second_Third", false, true);
+                Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_Second_Third", false, true);
                 break;
             case 3:
                 medalSprite.spriteName = "MotionSport_hud_trophee_bronze";
-                Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Second_Third", false, true);
+                Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_Second_Third", false, true);
                 break;
             default:
                 medalSprite.spriteName = "MotionSport_hud_trophee_chocolat";
-                int sfxFourth = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Fourth", false, true);
+                int sfxFourth = Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_Fourth", false, true);
                 break;
         }
         medalSprite.MakePixelPerfect();

@@ -16,7 +16,7 @@ public class TriggerAreaObstacle : TriggerItem {
 		if(Other != null && null != Other.gameObject.GetComponent<TriggerReceiver>())
 		{
 			base.OnTriggerEnter(Other);
-			int idSfxImpact = Singleton<GameServices>.Instance.musicPlayer.PlayOnceFollow("SFX_Impact",Other.gameObject);
+			int idSfxImpact = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Impact", Other.gameObject);
 			//After the event
 			collider.enabled=false;
 		}

@@ -19,7 +19,7 @@ public class TriggerBonus : TriggerItem {
 			if(null != Other.gameObject.GetComponent<TriggerReceiver>())
 			{
 				base.OnTriggerEnter(Other);
-				int idSfxGood = Singleton<GameServices>.Instance.musicPlayer.PlayOnce("SFX_Good");
+				int idSfxGood = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Good");
 			
 				////////////////////////////MALUS REMOVEABLE AREA////////////////////
 				

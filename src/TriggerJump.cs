@@ -18,7 +18,7 @@ public class TriggerJump : TriggerItem {
 			if(null != Other.gameObject.GetComponent<TriggerReceiver>())
 			{
 				base.OnTriggerEnter(Other);
-				int idSfxJump = Singleton<GameServices>.Instance.musicPlayer.PlayOnce("SFX_Jump");
+				int idSfxJump = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Jump");
 			}
 		}
 	}

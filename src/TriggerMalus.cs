@@ -16,7 +16,7 @@ public class TriggerMalus : TriggerItem {
 		if(Other != null && null != Other.gameObject.GetComponent<TriggerReceiver>())
 		{
 			base.OnTriggerEnter(Other);
-			int idSfxFail = Singleton<GameServices>.Instance.musicPlayer.PlayOnceFollow("SFX_Fail",gameObject);
+			int idSfxFail = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Fail", gameObject);
 		}
 	}
 }

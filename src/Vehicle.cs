@@ -492,7 +492,7 @@ public class Vehicle : MonoBehaviour
 				animator.SetLayerWeight(1,0.0f);
 				animator.SetTrigger("EndTrigger");
 				
-				int idSfxEnd = Singleton<GameServices>.Instance.musicPlayer.PlayOnce("SFX_End");
+				int idSfxEnd = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_End");
 				
 				fxManager.StopFX();
 				fxManager.enabled = false;

@@ -30,5 +30,17 @@ namespace Core
             HasPhoto = false;
             IsCustomized = true;
         }
+
+        internal void SetFaceImage(Texture2D photo)
+        {
+            PhotoTexture = photo;
+            HasPhoto = true;
+        }
+
+        internal void DisableFaceImage()
+        {
+            PhotoTexture = null;
+            HasPhoto = false;
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 using UnityEngine;
 
@@ -68,6 +69,91 @@ namespace Core
 
                 writer.EndElement(requestedGameMode);
             }
+        }
+
+        private void SerializeFaceRecords(TinyXmlReader reader, string modeName)
+        {
+            int genderValue;
+            ModeProfile mode = ModeProfiles[modeName];
+            if (reader.wl("SelectedGender", out genderValue))
+            {
+                mode.Gender = (EGender)genderValue;
+            }
+            SerializeFaceRecord(reader, mode.MaleFace, EGender.Male);
+            SerializeFaceRecord(reader, mode.FemaleFace, EGender.Female);
+        }
+
+        private void SerializeFaceRecords(TinyXmlWriter writer, string modeName)
+        {
+            ModeProfile mode = ModeProfiles[modeName];
+            writer.wq("SelectedGender", (int)mode.Gender);
+            SerializeFaceRecord(writer, mode.MaleFace, EGender.Male);
+            SerializeFaceRecord(writer, mode.FemaleFace, EGender.Female);
+        }
+
+        /// <summary>
+        /// A photo is kept as a PNG file beside the profile, at the path the customization screen
+        /// deletes; without its file the face has no photo.
+        /// </summary>
+        private void SerializeFaceRecord(TinyXmlReader reader, FaceRecord face, EGender gender)
+        {
+            bool hasPhoto;
+            string key = gender.ToString();
+            reader.wl(key + "Skin", out face.SkinValue);
+            reader.wl(key + "Cloth", out face.ClothValue);
+            reader.wl(key + "Customized", out face.IsCustomized);
+            reader.wl(key + "Photo", out hasPhoto);
+            if (hasPhoto && File.Exists(GetFacePhotoPath(gender)))
+            {
+                Texture2D photo = new Texture2D(2, 2);
+                photo.LoadImage(File.ReadAllBytes(GetFacePhotoPath(gender)));
+                face.SetFaceImage(photo);
+            }
+        }
+
+        private void SerializeFaceRecord(TinyXmlWriter writer, FaceRecord face, EGender gender)
+        {
+            string key = gender.ToString();
+            writer.wq(key + "Skin", face.SkinValue);
+            writer.wq(key + "Cloth", face.ClothValue);
+            writer.wq(key + "Customized", face.IsCustomized);
+            writer.wq(key + "Photo", face.HasPhoto);
+            if (face.HasPhoto)
+            {
+                File.WriteAllBytes(GetFacePhotoPath(gender), face.PhotoTexture.EncodeToPNG());
+            }
+        }
+
+        private string GetFacePhotoPath(EGender gender)
+        {
+            return Application.persistentDataPath + gender.ToString() + Name;
+        }
+
+        /// <summary>
+        /// Built field by field: the two-value ScoreRecord constructor needs the running services.
+        /// </summary>
+        private void SerializeScoreRecord(TinyXmlReader reader, string modeName)
+        {
+            ScoreRecord record = new ScoreRecord();
+            if (!reader.wl("ScoreRaw", out record.RawScore))
+            {
+                return;
+            }
+            reader.wl("ScoreRank", out record.Score);
+            reader.wl("ScoreOwner", out record.SavePath);
+            reader.wl("ScoreMode", out record.ModeKey);
+            reader.wl("ScoreTime", out record.Timestamp);
+            ModeProfiles[modeName].Scores = record;
+        }
+
+        private void SerializeScoreRecord(TinyXmlWriter writer, string modeName)
+        {
+            ScoreRecord record = ModeProfiles[modeName].Scores;
+            writer.wq("ScoreRaw", record.RawScore);
+            writer.wq("ScoreRank", record.Score);
+            writer.wq("ScoreOwner", record.SavePath);
+            writer.wq("ScoreMode", record.ModeKey);
+            writer.wq("ScoreTime", record.Timestamp);
         }
         #endregion
     }

@@ -7,5 +7,10 @@ namespace Core
             // A single profile slot is created.
             CreateProfiles(1);
         }
+
+        internal GameProfile GetGameProfile()
+        {
+            return (GameProfile)GetCurrentProfile();
+        }
     }
 }

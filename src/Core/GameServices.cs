@@ -6,9 +6,16 @@ namespace Core
     {
         public OptionDataList musicPlayer;
         public GameProfileHolder profileService;
+        public AppContextHolder SceneService;
         public GameServices()
         {
             ahg();
+        }
+        private void ahg()
+        {
+            musicPlayer = new OptionDataList();
+            profileService = new GameProfileHolder();
+            SceneService = new AppContextHolder();
         }
         internal void Update()
         {

@@ -148,5 +148,54 @@ namespace Core
         {
             aew(writer);
         }
+        /// <summary>
+        /// The player is known by the language chosen at the first start; empty until then.
+        /// </summary>
+        internal string GetPlayerId()
+        {
+            return extraText;
+        }
+        internal void StoreLocaleSystemLanguage(string language)
+        {
+            extraText = language;
+        }
+        void aew(TinyXmlReader reader)
+        {
+            int genderValue;
+            string birthText;
+            reader.wl("Name", out name);
+            if (reader.wl("Gender", out genderValue))
+            {
+                gender = (EGender)genderValue;
+            }
+            if (reader.wl("BirthDate", out birthText))
+            {
+                birthDate = DateTime.Parse(birthText, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            reader.wl("ShowTutorial", out showTutorial);
+            reader.wl("IsNewPlayer", out isNewPlayer);
+            reader.wl("MusicEnabled", out musicEnabled);
+            reader.wl("EffectsEnabled", out effectsEnabled);
+            reader.wl("Language", out extraText);
+            if (achievements != null)
+            {
+                achievements.Load(reader);
+            }
+        }
+        void aew(TinyXmlWriter writer)
+        {
+            writer.wq("Name", name);
+            writer.wq("Gender", (int)gender);
+            writer.wq("BirthDate", birthDate.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
+            writer.wq("ShowTutorial", showTutorial);
+            writer.wq("IsNewPlayer", isNewPlayer);
+            writer.wq("MusicEnabled", musicEnabled);
+            writer.wq("EffectsEnabled", effectsEnabled);
+            writer.wq("Language", extraText);
+            if (achievements != null)
+            {
+                achievements.Save(writer);
+            }
+        }
     }
 }

@@ -103,6 +103,14 @@ namespace Core
         {
             return GetProfileName(CurrentProfileIdx);
         }
+        internal override string GetProfileName(int index)
+        {
+            if (index < 0 || index >= profileCount || profiles[index] == null)
+            {
+                return null;
+            }
+            return profiles[index].Name;
+        }
         internal override PlayerProfile GetCurrentProfile()
         {
             if (CurrentProfileIdx < 0 || CurrentProfileIdx >= profileCount)

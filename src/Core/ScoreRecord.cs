@@ -31,5 +31,40 @@ namespace Core
             ModeKey = Singleton<GameServices>.Instance.SceneService.GetCurrentModeName();
             Timestamp = DateTime.Now.ToString("yyyyMMddHHmmssffff");
         }
+
+        /// <summary>
+        /// Seconds and hundredths separated by one space, e.g. 42.57 gives "42 57".
+        /// </summary>
+        internal static string FormatTime(float time)
+        {
+            int hundredths = (int)Math.Round(time * 100f);
+            return (hundredths / 100) + " " + (hundredths % 100).ToString("00");
+        }
+
+        /// <summary>
+        /// The stored time, formatted as FormatTime does.
+        /// </summary>
+        internal string GetCompletionTime()
+        {
+            return FormatTime(float.Parse(RawScore));
+        }
+
+        /// <summary>
+        /// The medal sprite of the rank kept in Score: 1 gold, 2 silver, 3 bronze, else chocolate.
+        /// </summary>
+        internal string GetMedalType()
+        {
+            switch (Score)
+            {
+                case 1:
+                    return "MotionSport_hud_trophee_or";
+                case 2:
+                    return "MotionSport_hud_trophee_argent";
+                case 3:
+                    return "MotionSport_hud_trophee_bronze";
+                default:
+                    return "MotionSport_hud_trophee_chocolat";
+            }
+        }
     }
 }

@@ -22,6 +22,36 @@ namespace Core
             aff(writer);
         }
 
+        void aff(TinyXmlReader reader)
+        {
+            int count;
+            reader.wl("ScoreCount", out count);
+            scores.Clear();
+            for (int i = 0; i < count; i++)
+            {
+                string key;
+                ScoreData data = new ScoreData();
+                reader.TestStartElement("ScoreData" + i);
+                reader.wl("Key", out key);
+                data.Load(reader);
+                reader.TestEndElement("ScoreData" + i);
+                scores[key] = data;
+            }
+        }
+        void aff(TinyXmlWriter writer)
+        {
+            int i = 0;
+            writer.wq("ScoreCount", scores.Count);
+            foreach (KeyValuePair<string, ScoreData> pair in scores)
+            {
+                writer.StartElement("ScoreData" + i);
+                writer.wq("Key", pair.Key);
+                pair.Value.Save(writer);
+                writer.EndElement("ScoreData" + i);
+                i++;
+            }
+        }
+
         public ScoredProfile()
         {
             // Starts with no scores; keys are strings.

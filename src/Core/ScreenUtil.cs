@@ -22,5 +22,20 @@ namespace Core
                 return referenceResolution;
             }
         }
+        /// <summary>
+        /// The HUD is laid out for a 768 units high screen of the 4:3 aspect ratio.
+        /// </summary>
+        static void bdn()
+        {
+            referenceResolution = new Vector2(768f * aspectRatio, 768f);
+            initialized = true;
+        }
+        /// <summary>
+        /// Moves current toward target by the part speed * deltaTime of the gap, never past it.
+        /// </summary>
+        internal static void FInterpTo(ref float current, float target, float speed)
+        {
+            current += (target - current) * Mathf.Clamp01(speed * Time.deltaTime);
+        }
     }
 }

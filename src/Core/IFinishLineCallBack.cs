@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Core
+{
+    interface IFinishLineCallBack
+    {
+        int NotifyFinishLineTriggered(GameObject other);
+    }
+}

@@ -1,0 +1,22 @@
+namespace Core
+{
+    /// <summary>
+    /// One shared instance per type, created on first access.
+    /// </summary>
+    class Singleton<T> where T : class, new()
+    {
+        static T instance;
+
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new T();
+                }
+                return instance;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+class MainMenuState : AGameState
+{
+	internal override int StateId
+	{
+		get
+		{
+			return 1000;
+		}
+	}
+}

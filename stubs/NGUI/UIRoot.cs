@@ -1,0 +1,9 @@
+// Stand-in for the NGUI toolkit, not NGUI: root of a UI hierarchy; keeps its virtual screen height.
+using UnityEngine;
+
+public class UIRoot : MonoBehaviour
+{
+	public int manualHeight = 720;
+	public int minimumHeight = 320;
+	public int maximumHeight = 1536;
+}

@@ -1,0 +1,22 @@
+// Stand-in for the Unity engine (UnityEngine), not the engine: a fixed 1280x720 screen,
+// SleepTimeout and SystemInfo.
+namespace UnityEngine
+{
+	public static class Screen
+	{
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
+		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+	}
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceModel { get { return "Stand-in"; } }
+	}
+}
