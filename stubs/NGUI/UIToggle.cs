@@ -48,8 +48,8 @@ public class UIToggle : MonoBehaviour
 
 		if (state && group != 0)
 		{
-			foreach (UIToggle other in list.ToArray())
-				if (other != this && other.group == group) other.Set(false);
+			foreach (UIToggle other in list.ToArray())    // toggles dropped by Host.Reset got no OnDisable: skip them
+				if (other && other != this && other.group == group) other.Set(false);
 		}
 		mIsActive = state;
 
