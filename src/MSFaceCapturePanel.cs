@@ -87,6 +87,16 @@ public class MSFaceCapturePanel : BasePanel
 
     private void TakeSnapshot()
     {
+        // The cast region is given in fractions of the camera picture shown by the feedback object.
+        Texture2D picture = (Texture2D)feedbackObject.GetComponent<UITexture>().mainTexture;
+        int x = (int)(castPosX * picture.width);
+        int y = (int)(castPosY * picture.height);
+        int width = (int)(castWidth * picture.width);
+        int height = (int)(castHeight * picture.height);
+
+        latestSnapshot = new Texture2D(width, height);
+        latestSnapshot.SetPixels(picture.GetPixels(x, y, width, height));
+        latestSnapshot.Apply();
     }
 
 
