@@ -75,8 +75,8 @@ public class FootResultState : ResultState
 	{
 		m_replay = true;
 
-		// The current track id is passed with true, then replaced by the id of the newly started
-		// main music.
+		// The current track fades out, then its id is replaced by the id of the newly started main
+		// music.
 		Singleton<GameServices>.Instance.musicPlayer.StopSound(m_gm.musicTrackId, true);
 		m_gm.musicTrackId = m_gm.PlayMainMusic(true);
 	}

@@ -339,13 +339,13 @@ public class MSCharacterCustomizationManager : BasePanel
 	#region Public Callbacks
     /// <summary>
     /// When restoringOptions is false, the switch came from a restore, so the flag is reset and no
-    /// sound lookup happens. User-driven switches find it true.
+    /// sound plays. User-driven switches find it true.
     /// </summary>
     public void OnGenderSwitchWithSound()
     {
         if(restoringOptions)
         {
-            // Look up the confirm sound
+            // Play the confirm sound
             int confirmSoundID = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Valid");
         }
         else
