@@ -252,7 +252,7 @@ internal class PoolPlayState: GamePlayState, IFinishLineCallBack
 
     {
 
-        // Racers are sorted by z, largest first.
+        // Racers are sorted by how far they are along their forward direction, the most advanced first.
         allRacers.Sort (comparer);
 
 
@@ -317,7 +317,7 @@ internal class PoolPlayState: GamePlayState, IFinishLineCallBack
 
 
     /// <summary>
-    /// Equal z returns 0, and List.Sort is unstable, so tied racers may swap order between frames.
+    /// Equal progress returns 0, and List.Sort is unstable, so tied racers may swap order between frames.
     /// </summary>
     class ForwardPositionComparer : IComparer<ARacerMotor>
 
@@ -327,7 +327,7 @@ internal class PoolPlayState: GamePlayState, IFinishLineCallBack
 
         {
 
-            if(x.transform.position.z > y.transform.position.z)
+            if(Vector3.Dot(x.transform.position - y.transform.position, x.transform.forward) > 0)
 
             {
 
@@ -335,7 +335,7 @@ internal class PoolPlayState: GamePlayState, IFinishLineCallBack
 
             }
 
-            else if(x.transform.position.z < y.transform.position.z)
+            else if(Vector3.Dot(x.transform.position - y.transform.position, x.transform.forward) < 0)
 
             {
 
