@@ -5,21 +5,6 @@ using Core;
 using Xunit;
 
 /// <summary>
-/// The watch's Java class, answering the tilt the test sets.
-/// </summary>
-public class TestWatch
-{
-	public float AngleX;
-	public bool GetEffectiveConnexion() { return true; }
-	public float GetAngleX() { return AngleX; }
-	public float GetAngleY() { return 0f; }
-	public float GetAccelGravX() { return 0f; }
-	public float GetAccelGravY() { return 0f; }
-	public float GetAccelGravZ() { return 0f; }
-	public float GetVersion() { return 1f; }
-}
-
-/// <summary>
 /// The foot scene as the game holds it, built when "FootGameMode" loads.
 /// </summary>
 class FootScene

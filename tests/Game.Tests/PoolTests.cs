@@ -5,24 +5,9 @@ using Xunit;
 
 public class PoolTests
 {
-	/// <summary>
-	/// The watch's Java class; the test sets its acceleration.
-	/// </summary>
-	public class Watch
-	{
-		public Vector3 accel;
-		public bool GetEffectiveConnexion() { return true; }
-		public float GetAngleX() { return 0f; }
-		public float GetAngleY() { return 0f; }
-		public float GetAccelGravX() { return accel.x; }
-		public float GetAccelGravY() { return accel.y; }
-		public float GetAccelGravZ() { return accel.z; }
-		public float GetVersion() { return 1f; }
-	}
-
 	static readonly Vector3 Cheat1 = new Vector3(0, 0, 1), Cheat2 = new Vector3(0, 1, 0);
 
-	readonly Watch watch = new Watch();
+	readonly TestWatch watch = new TestWatch();
 	PoolGameMode mode;
 	PoolUIManager ui;
 	PoolManager pool;
@@ -181,7 +166,7 @@ public class PoolTests
 	{
 		if (shake)
 		{
-			watch.accel = frames++ % 2 == 0 ? Vector3.one : -Vector3.one;
+			watch.Acceleration = frames++ % 2 == 0 ? Vector3.one : -Vector3.one;
 		}
 		Host.Frame(TestWorld.FrameTime);
 		foreach (PoolSwimmerMotor s in swimmers)
@@ -220,9 +205,9 @@ public class PoolTests
 	void Cheat()
 	{
 		shake = false;
-		watch.accel = Cheat1;
+		watch.Acceleration = Cheat1;
 		Step();
-		watch.accel = Cheat2;
+		watch.Acceleration = Cheat2;
 		Step();
 		shake = true;
 	}

@@ -8,22 +8,10 @@ using Xunit;
 
 public class RunTests
 {
-	public class Watch
-	{
-		public float X;
-		public bool GetEffectiveConnexion() { return true; }
-		public float GetAngleX() { return 0f; }
-		public float GetAngleY() { return 0f; }
-		public float GetAccelGravX() { return X; }
-		public float GetAccelGravY() { return 0f; }
-		public float GetAccelGravZ() { return 0f; }
-		public float GetVersion() { return 1f; }
-	}
-
 	static readonly string[] Medals = { "MotionSport_hud_trophee_or", "MotionSport_hud_trophee_argent", "MotionSport_hud_trophee_bronze", "MotionSport_hud_trophee_chocolat" };
 	static readonly string[] Places = { "First", "Second", "Third", "Fourth" };
 
-	readonly Watch watch = new Watch();
+	readonly TestWatch watch = new TestWatch();
 	RunGameMode mode;
 	RunUIManager ui;
 	RunTrackManager track;
@@ -193,7 +181,7 @@ public class RunTests
 	/// </summary>
 	void Step()
 	{
-		watch.X = shaking && frame++ % 2 == 0 ? 10f : 0f;
+		watch.Acceleration.x = shaking && frame++ % 2 == 0 ? 10f : 0f;
 		Host.Frame(TestWorld.FrameTime);
 		top = Math.Max(top, Player.Speed);
 		if (triggers == null || triggers.Any(t => !t))

@@ -5,22 +5,10 @@ using Xunit;
 
 public class SkiTests
 {
-	public class Watch
-	{
-		public float AngleX;
-		public bool GetEffectiveConnexion() { return true; }
-		public float GetAngleX() { return AngleX; }
-		public float GetAngleY() { return 0f; }
-		public float GetAccelGravX() { return 0f; }
-		public float GetAccelGravY() { return 0f; }
-		public float GetAccelGravZ() { return 0f; }
-		public float GetVersion() { return 1f; }
-	}
-
 	// A straight slope: each marker 2.5 lower and 5 further on, facing down the slope.
 	static readonly Vector3 Step = new Vector3(0f, -2.5f, 5f);
 
-	readonly Watch watch = new Watch();
+	readonly TestWatch watch = new TestWatch();
 	DynCircuitManager circuit;
 	SkiGameMode mode;
 	Vehicle skier;

@@ -89,3 +89,19 @@ static class TestWorld
 		return go.AddComponent<T>();
 	}
 }
+
+/// <summary>
+/// The watch's Java class, answering the tilt and acceleration the test sets.
+/// </summary>
+public class TestWatch
+{
+	public float AngleX;
+	public Vector3 Acceleration;
+	public bool GetEffectiveConnexion() { return true; }
+	public float GetAngleX() { return AngleX; }
+	public float GetAngleY() { return 0f; }
+	public float GetAccelGravX() { return Acceleration.x; }
+	public float GetAccelGravY() { return Acceleration.y; }
+	public float GetAccelGravZ() { return Acceleration.z; }
+	public float GetVersion() { return 1f; }
+}
