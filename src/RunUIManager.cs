@@ -52,7 +52,7 @@ public class RunUIManager : MonoBehaviour, IRaceUIManager
     {
         if (enabled)
         {
-            // The text from ConvertToString must contain a space. The seconds go in the first part
+            // The text from FormatTime must contain a space. The seconds go in the first part
             // and the rest goes in the second label.
             playSecTimerLabel.text = ScoreRecord.FormatTime(newTimer).Split(' ')[0];
             playMilliTimerLabel.text = ScoreRecord.FormatTime(newTimer).Split(' ')[1];
