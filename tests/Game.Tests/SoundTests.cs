@@ -88,6 +88,22 @@ public class SoundTests
 	}
 
 	[Fact]
+	public void ASamplePlayingOutsideThePoolFollowsTheSoundSetting()
+	{
+		player.ToggleSound(false);
+		GameObject sample = new GameObject("Sample");
+		sample.SetActive(false);
+		sample.AddComponent<AudioSource>().playOnAwake = false;
+		sample.AddComponent<AudioSample>().clip = new AudioClip("Sample");
+		sample.SetActive(true);
+		Host.Frame(TestWorld.FrameTime);
+
+		Assert.True(PlayingClip("Sample").mute);
+		player.ToggleSound(true);
+		Assert.False(PlayingClip("Sample").mute);
+	}
+
+	[Fact]
 	public void AFadeInRisesToFullVolume()
 	{
 		player.PlayWithFade("MUS_Main_1", false, true);
