@@ -32,16 +32,6 @@ namespace Core
 		{
 		}
 
-		public void Next()
-		{
-			Select(SelectedElement + 1);
-		}
-
-		public void Previous()
-		{
-			Select(SelectedElement - 1);
-		}
-
 		private void Select(int Element)
 		{
 			int count = GetElementCount();
