@@ -4,6 +4,4 @@ using UnityEngine;
 public class UIRoot : MonoBehaviour
 {
 	public int manualHeight = 720;
-	public int minimumHeight = 320;
-	public int maximumHeight = 1536;
 }

@@ -10,19 +10,12 @@ namespace UnityEngine
 
 		public float speed { get; set; } = 1f;
 
-		// Read-back: every SetTrigger and ResetTrigger in order, the last value of each parameter
-		// and layer weight, and the last Play.
+		// Read-back: every SetTrigger in order, the last value of each float parameter, and the last Play.
 		public readonly List<string> Triggers = new List<string>();
-		public readonly List<string> ResetTriggers = new List<string>();
 		public readonly Dictionary<string, float> Floats = new Dictionary<string, float>();
-		public readonly Dictionary<string, int> Integers = new Dictionary<string, int>();
-		public readonly Dictionary<string, bool> Bools = new Dictionary<string, bool>();
-		public readonly Dictionary<int, float> LayerWeights = new Dictionary<int, float>();
 		public string PlayedState;          // name of the last state played (null if played by an unknown hash)
 		public int PlayedStateHash;
-		public int PlayedLayer;
 		public float PlayedNormalizedTime;
-		public int PlayCount;
 		public string PlayedStateTag;       // a tag the test gives the current state, for IsTag
 
 		// CRC-32 of the name, as Unity computes it.
@@ -40,17 +33,12 @@ namespace UnityEngine
 		}
 
 		public void SetTrigger(string name) { Triggers.Add(name); }
-		public void ResetTrigger(string name) { ResetTriggers.Add(name); }
 
 		public void SetFloat(string name, float value) { Floats[name] = value; }
 		public float GetFloat(string name) { float v; return Floats.TryGetValue(name, out v) ? v : 0f; }
-		public void SetInteger(string name, int value) { Integers[name] = value; }
-		public int GetInteger(string name) { int v; return Integers.TryGetValue(name, out v) ? v : 0; }
-		public void SetBool(string name, bool value) { Bools[name] = value; }
-		public bool GetBool(string name) { bool v; return Bools.TryGetValue(name, out v) && v; }
+		public void SetInteger(string name, int value) { }
 
-		public void SetLayerWeight(int layerIndex, float weight) { LayerWeights[layerIndex] = weight; }
-		public float GetLayerWeight(int layerIndex) { float v; return LayerWeights.TryGetValue(layerIndex, out v) ? v : 0f; }
+		public void SetLayerWeight(int layerIndex, float weight) { }
 
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
@@ -62,9 +50,7 @@ namespace UnityEngine
 			string name;
 			PlayedState = s_names.TryGetValue(stateNameHash, out name) ? name : null;
 			PlayedStateHash = stateNameHash;
-			PlayedLayer = layer;
 			PlayedNormalizedTime = normalizedTime;
-			PlayCount++;
 		}
 
 		// The last played state, whatever the layer.

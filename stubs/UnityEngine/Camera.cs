@@ -80,16 +80,8 @@ namespace UnityEngine
 			return new Vector3(r.x * Screen.width + position.x * pixelWidth, r.y * Screen.height + position.y * pixelHeight, position.z);
 		}
 
-		public Vector3 ScreenToViewportPoint(Vector3 position)
-		{
-			Rect r = rect;
-			return new Vector3((position.x - r.x * Screen.width) / pixelWidth, (position.y - r.y * Screen.height) / pixelHeight, position.z);
-		}
-
 		// Pixels from the bottom left of the screen; z is the distance along forward.
 		public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
-
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
 
 		internal override void CopyFrom(Component source, Cloner cloner)
 		{

@@ -32,7 +32,6 @@ namespace UnityEngine
 		const double TimeTolerance = 1e-5;
 
 		internal readonly MonoBehaviour m_owner;
-		internal readonly string m_methodName;
 		readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		object m_waitFor;
 		List<Coroutine> m_waiters;     // coroutines that yielded this one
@@ -40,10 +39,9 @@ namespace UnityEngine
 		double m_readyTime;
 		internal bool m_done;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			m_owner = owner;
-			m_methodName = methodName;
 			m_stack.Push(routine);
 		}
 

@@ -9,11 +9,7 @@ namespace UnityEngine
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
 		public static void Log(object message) { Console.WriteLine(Text(message)); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + Text(message)); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + Text(message)); }
-
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
 	public static class Gizmos

@@ -27,9 +27,6 @@ namespace UnityEngine
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
-
-		// Keys are not held: a key is down for the one frame after it was pressed.
-		public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
 	}
 
 	public enum KeyCode

@@ -58,34 +58,11 @@ namespace UnityEngine
 
 		public static float Lerp(float from, float to, float t) { return from + (to - from) * Clamp01(t); }
 
-		public static float InverseLerp(float from, float to, float value)
-		{
-			return from == to ? 0f : Clamp01((value - from) / (to - from));
-		}
-
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-
-		public static bool Approximately(float a, float b)
-		{
-			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-		}
-
-		// t wrapped into [0, length).
-		public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
-
-		// t bounced between 0 and length.
-		public static float PingPong(float t, float length)
-		{
-			t = Repeat(t, length * 2f);
-			return length - Math.Abs(t - length);
-		}
 	}
 }

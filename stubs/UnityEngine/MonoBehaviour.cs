@@ -27,7 +27,7 @@ namespace UnityEngine
 		// Runs the routine at once up to its first yield; it then resumes each frame after Update.
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return StartRoutine(routine, null);
+			return StartRoutine(routine);
 		}
 
 		public Coroutine StartCoroutine(string methodName)
@@ -38,10 +38,10 @@ namespace UnityEngine
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			return StartRoutine((IEnumerator)Messages.Call(method, this, null), methodName);
+			return StartRoutine((IEnumerator)Messages.Call(method, this, null));
 		}
 
-		Coroutine StartRoutine(IEnumerator routine, string methodName)
+		Coroutine StartRoutine(IEnumerator routine)
 		{
 			if (routine == null || !IsAlive(this)) return null;
 			if (!m_gameObject.activeInHierarchy)
@@ -49,14 +49,11 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine(this, routine, methodName);
+			Coroutine c = new Coroutine(this, routine);
 			World.AddCoroutine(c);
 			c.Step();
 			return c;
 		}
-
-		public void StopCoroutine(string methodName) { World.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { World.StopCoroutines(this, null); }
 
 		// Calls the method (public or not) after that many seconds of scaled time, even if this
 		// behaviour is disabled.
@@ -73,6 +70,5 @@ namespace UnityEngine
 
 		public void CancelInvoke() { World.CancelInvokes(this, null); }
 		public void CancelInvoke(string methodName) { World.CancelInvokes(this, methodName); }
-		public bool IsInvoking(string methodName) { return World.IsInvoking(this, methodName); }
 	}
 }

@@ -17,12 +17,9 @@ namespace UnityEngine
 		public Vector3 velocity { get; set; }
 		public float mass { get; set; } = 1f;
 		public bool useGravity { get; set; } = true;
-		public bool isKinematic { get; set; }
 
-		// Read-back: every force and torque added, in order, with its mode.
+		// Read-back: every force added, in order.
 		public readonly List<Vector3> Forces = new List<Vector3>();
-		public readonly List<ForceMode> ForceModes = new List<ForceMode>();
-		public readonly List<Vector3> Torques = new List<Vector3>();
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 
@@ -30,13 +27,11 @@ namespace UnityEngine
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			Forces.Add(force);
-			ForceModes.Add(mode);
 			if (mode == ForceMode.Impulse) velocity += force / (mass > 0f ? mass : 1f);
 			else if (mode == ForceMode.VelocityChange) velocity += force;
 		}
 
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
-		public void AddTorque(Vector3 torque, ForceMode mode) { Torques.Add(torque); }
+		public void AddTorque(Vector3 torque) { }
 
 		internal override void CopyFrom(Component source, Cloner cloner)
 		{
@@ -44,7 +39,6 @@ namespace UnityEngine
 			velocity = r.velocity;
 			mass = r.mass;
 			useGravity = r.useGravity;
-			isKinematic = r.isKinematic;
 		}
 	}
 
@@ -77,13 +71,11 @@ namespace UnityEngine
 	public class SphereCollider : Collider
 	{
 		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
 
 		internal override void CopyFrom(Component source, Cloner cloner)
 		{
 			base.CopyFrom(source, cloner);
 			center = ((SphereCollider)source).center;
-			radius = ((SphereCollider)source).radius;
 		}
 	}
 

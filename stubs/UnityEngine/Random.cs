@@ -41,17 +41,5 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = insideUnitSphere;
-					if (v.sqrMagnitude > 1e-6f) return v.normalized;
-				}
-			}
-		}
 	}
 }

@@ -42,12 +42,6 @@ namespace UnityEngine
 			set { sharedMaterial = value; }
 		}
 
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])m_materials.Clone(); }
-			set { materials = value; }
-		}
-
 		public Material sharedMaterial
 		{
 			get { return m_materials.Length > 0 ? m_materials[0] : null; }
@@ -79,8 +73,6 @@ namespace UnityEngine
 		readonly HashSet<string> m_properties = new HashSet<string>();
 		readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
 		readonly Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
-		readonly Dictionary<string, Vector2> m_offsets = new Dictionary<string, Vector2>();
-		readonly Dictionary<string, Vector2> m_scales = new Dictionary<string, Vector2>();
 
 		public Material(params string[] propertyNames)
 		{
@@ -93,8 +85,6 @@ namespace UnityEngine
 			m_properties.UnionWith(source.m_properties);
 			foreach (var p in source.m_floats) m_floats[p.Key] = p.Value;
 			foreach (var p in source.m_textures) m_textures[p.Key] = p.Value;
-			foreach (var p in source.m_offsets) m_offsets[p.Key] = p.Value;
-			foreach (var p in source.m_scales) m_scales[p.Key] = p.Value;
 		}
 
 		internal override Object CloneAsset() { return new Material(this); }
@@ -123,21 +113,9 @@ namespace UnityEngine
 			m_textures[propertyName] = texture;
 		}
 
-		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return m_offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
+		public void SetTextureOffset(string propertyName, Vector2 offset) { m_properties.Add(propertyName); }
 
-		public void SetTextureOffset(string propertyName, Vector2 offset)
-		{
-			m_properties.Add(propertyName);
-			m_offsets[propertyName] = offset;
-		}
-
-		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return m_scales.TryGetValue(propertyName, out v) ? v : Vector2.one; }
-
-		public void SetTextureScale(string propertyName, Vector2 scale)
-		{
-			m_properties.Add(propertyName);
-			m_scales[propertyName] = scale;
-		}
+		public void SetTextureScale(string propertyName, Vector2 scale) { m_properties.Add(propertyName); }
 	}
 
 	public class Mesh : Object

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine), not the engine: Resources.UnloadUnusedAssets and
 // TextAsset.
-using System.Text;
-
 namespace UnityEngine
 {
 	public static class Resources
@@ -26,7 +24,6 @@ namespace UnityEngine
 		}
 
 		public string text { get { return m_text; } }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_text); } }
 
 		public override string ToString() { return m_text; }
 	}

@@ -96,12 +96,6 @@ namespace UnityEngine
 		// Nothing to upload: pixels are used as they are.
 		public void Apply() { }
 
-		public bool Resize(int width, int height)
-		{
-			Allocate(width, height);
-			return true;
-		}
-
 		// An RGBA PNG of the pixels, top row first.
 		public byte[] EncodeToPNG()
 		{

@@ -29,7 +29,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
 		public static float time { get { return (float)s_time; } }
 		public static float realtimeSinceStartup { get { return (float)s_realtime; } }
-		public static int frameCount { get { return s_frameCount; } }
 		public static int renderedFrameCount { get { return s_frameCount; } }
 
 		// Applies from the next frame on.

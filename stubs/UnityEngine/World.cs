@@ -165,7 +165,7 @@ namespace UnityEngine
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb == null) continue;
-				StopCoroutines(mb, null);
+				StopCoroutines(mb);
 				CancelInvokes(mb, null);
 				Disable(mb);
 			}
@@ -229,10 +229,10 @@ namespace UnityEngine
 			s_coroutines.RemoveAll(c => c.m_done);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in s_coroutines)
-				if ((object)c.m_owner == owner && (methodName == null || c.m_methodName == methodName)) c.m_done = true;
+				if ((object)c.m_owner == owner) c.m_done = true;
 		}
 
 		internal static void AddInvoke(MonoBehaviour owner, MethodInfo method, float delay)
@@ -244,13 +244,6 @@ namespace UnityEngine
 		{
 			foreach (Invocation i in s_invokes)
 				if ((object)i.owner == owner && (methodName == null || i.method.Name == methodName)) i.finished = true;
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-		{
-			foreach (Invocation i in s_invokes)
-				if (!i.finished && (object)i.owner == owner && i.method.Name == methodName) return true;
-			return false;
 		}
 
 		// Invokes that are due, then timed destroys that are due.
@@ -316,7 +309,7 @@ namespace UnityEngine
 				MonoBehaviour mb = component as MonoBehaviour;
 				if (mb != null)
 				{
-					StopCoroutines(mb, null);
+					StopCoroutines(mb);
 					CancelInvokes(mb, null);
 					Disable(mb);
 					if (mb.m_awoken) Messages.CallLifecycle(mb, "OnDestroy");
@@ -334,7 +327,7 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb != null)
 				{
-					StopCoroutines(mb, null);
+					StopCoroutines(mb);
 					CancelInvokes(mb, null);
 					if (mb.m_awoken && !mb.m_destroyed) Messages.CallLifecycle(mb, "OnDestroy");
 				}
