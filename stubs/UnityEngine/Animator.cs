@@ -10,9 +10,12 @@ namespace UnityEngine
 
 		public float speed { get; set; } = 1f;
 
-		// Read-back: every SetTrigger in order, the last value of each float parameter, and the last Play.
+		// Read-back: every SetTrigger in order, the last value of each parameter and layer weight,
+		// and the last Play.
 		public readonly List<string> Triggers = new List<string>();
 		public readonly Dictionary<string, float> Floats = new Dictionary<string, float>();
+		public readonly Dictionary<string, int> Integers = new Dictionary<string, int>();
+		public readonly Dictionary<int, float> LayerWeights = new Dictionary<int, float>();
 		public string PlayedState;          // name of the last state played (null if played by an unknown hash)
 		public int PlayedStateHash;
 		public float PlayedNormalizedTime;
@@ -35,10 +38,9 @@ namespace UnityEngine
 		public void SetTrigger(string name) { Triggers.Add(name); }
 
 		public void SetFloat(string name, float value) { Floats[name] = value; }
-		public float GetFloat(string name) { float v; return Floats.TryGetValue(name, out v) ? v : 0f; }
-		public void SetInteger(string name, int value) { }
+		public void SetInteger(string name, int value) { Integers[name] = value; }
 
-		public void SetLayerWeight(int layerIndex, float weight) { }
+		public void SetLayerWeight(int layerIndex, float weight) { LayerWeights[layerIndex] = weight; }
 
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
