@@ -33,10 +33,7 @@ class FootScene
 	{
 		GameObject prefabs = new GameObject("Prefabs");
 		prefabs.SetActive(false);
-		foreach (string id in new[] { "SFX_Kick", "SFX_Stop", "SFX_Impact", "VO_Three", "SFX_Go", "MUS_Main_1", "MUS_Main_2" })
-		{
-			TestWorld.Add<AudioData>(id).clips = new List<AudioClip> { new AudioClip(id) };
-		}
+		TestWorld.AddSounds("SFX_Kick", "SFX_Stop", "SFX_Impact", "VO_Three", "SFX_Go", "MUS_Main_1", "MUS_Main_2");
 		Camera moverCam = TestWorld.Add<Camera>("MoverCam", TestWorld.Add<Animator>("CameraMover").transform);
 		GameObject mover = moverCam.transform.parent.gameObject;
 		GameCam = TestWorld.Add<Camera>("GameCam");

@@ -89,10 +89,7 @@ public class MenuTests
 			mode.AddComponent<MSMenuGameMode>();
 			mode.AddComponent<MSMenuState>();
 			mode.SetActive(true);
-			foreach (string sound in new[] { "SFX_Valid", "SFX_Back" })
-			{
-				TestWorld.Add<AudioData>(sound).clips = new List<AudioClip> { new AudioClip(sound) };
-			}
+			TestWorld.AddSounds("SFX_Valid", "SFX_Back");
 			GameObject rootObject = new GameObject("MenuRoot");
 			rootObject.SetActive(false);
 			root = rootObject.AddComponent<MenuRoot>();

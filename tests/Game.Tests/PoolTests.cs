@@ -51,10 +51,7 @@ public class PoolTests
 	{
 		Host.RegisterScene("PoolGameMode", () =>
 		{
-			foreach (string id in new[] { "SFX_Go", "SFX_Dive", "SFX_Swimming" })
-			{
-				Add<AudioData>(id).clips = new List<AudioClip> { new AudioClip(id) };
-			}
+			TestWorld.AddSounds("SFX_Go", "SFX_Dive", "SFX_Swimming");
 			GameObject prefabs = new GameObject("Prefabs");
 			prefabs.SetActive(false);
 			GameObject poolObject = new GameObject("Pool");

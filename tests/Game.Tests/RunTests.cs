@@ -46,8 +46,7 @@ public class RunTests
 	{
 		Host.RegisterScene("RunGameMode", () =>
 		{
-			foreach (string id in new[] { "VO_Three", "VO_Two", "VO_One", "SFX_Go", "SFX_Good" })
-				Add<AudioData>(id).clips = new List<AudioClip> { new AudioClip(id) };
+			TestWorld.AddSounds("VO_Three", "VO_Two", "VO_One", "SFX_Go", "SFX_Good");
 			Transform prefabs = new GameObject("Prefabs").transform;
 			prefabs.gameObject.SetActive(false);
 			GameObject go = new GameObject("RunGameMode");

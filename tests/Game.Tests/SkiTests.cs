@@ -53,10 +53,7 @@ public class SkiTests
 
 	void BuildSkiScene()
 	{
-		foreach (string id in new[] { "VO_Three", "VO_Two", "VO_One", "SFX_Go", "VO_Go", "MUS_Main_1", "MUS_Main_2", "SFX_Skiing", "SFX_Good", "SFX_Jump", "SFX_Impact", "SFX_Fail", "SFX_End", "SFX_Second_Third", "SFX_Fourth" })
-		{
-			TestWorld.Add<AudioData>(id).clips = new System.Collections.Generic.List<AudioClip> { new AudioClip(id) };
-		}
+		TestWorld.AddSounds("VO_Three", "VO_Two", "VO_One", "SFX_Go", "VO_Go", "MUS_Main_1", "MUS_Main_2", "SFX_Skiing", "SFX_Good", "SFX_Jump", "SFX_Impact", "SFX_Fail", "SFX_End", "SFX_Second_Third", "SFX_Fourth");
 
 		circuit = Inactive<DynCircuitManager>("Circuit");
 		circuit.tag = "CircuitMgr";

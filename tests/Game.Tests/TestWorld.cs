@@ -79,6 +79,17 @@ static class TestWorld
 		RunUntil(() => Application.loadedLevelName == modeName && !LoadingMgr.IsLoadingInProgress);
 	}
 
+	/// <summary>
+	/// A sound set of one clip for each id, as a scene holds them.
+	/// </summary>
+	internal static void AddSounds(params string[] ids)
+	{
+		foreach (string id in ids)
+		{
+			Add<AudioData>(id).clips = new List<AudioClip> { new AudioClip(id) };
+		}
+	}
+
 	internal static T Add<T>(string name, Transform parent = null) where T : Component
 	{
 		GameObject go = new GameObject(name);
