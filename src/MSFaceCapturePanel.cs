@@ -89,6 +89,9 @@ public class MSFaceCapturePanel : BasePanel
     {
         // The cast region is given in fractions of the camera picture shown by the feedback object.
         Texture2D picture = (Texture2D)feedbackObject.GetComponent<UITexture>().mainTexture;
+        latestSnapshot = null;
+        if (!picture)
+            return;
         int x = (int)(castPosX * picture.width);
         int y = (int)(castPosY * picture.height);
         int width = (int)(castWidth * picture.width);

@@ -313,17 +313,20 @@ public class MenuTests
 		Texture2D picture = new Texture2D(200, 100);
 		picture.SetPixel(10, 20, Color.red);
 		FaceRecord male = Profile().ModeProfiles["PoolGameMode"].MaleFace;
-		Action takePhoto = () =>
+		string photoFile = Application.persistentDataPath + "MaleNoname";
+		Action<Texture2D> takePhoto = shot =>
 		{
 			page.OnPhotoButtonPressed();
 			RunUntilShown(Face);
 			MSFaceCapturePanel face = Page<MSFaceCapturePanel>(Face);
-			face.feedbackObject.GetComponent<UITexture>().mainTexture = picture;
+			face.feedbackObject.GetComponent<UITexture>().mainTexture = shot;
 			face.OnReadyButtonPressed();
 			Assert.True(flash.enabled);
 			RunUntilShown(Character);
 		};
-		takePhoto();
+		takePhoto(null);
+		Assert.False(male.HasPhoto || File.Exists(photoFile));
+		takePhoto(picture);
 		Assert.True(male.HasPhoto);
 		Assert.Equal(new[] { 124, 90 }, new[] { male.PhotoTexture.width, male.PhotoTexture.height });
 		Assert.Equal(Color.red, male.PhotoTexture.GetPixel(10, 12));
@@ -331,7 +334,6 @@ public class MenuTests
 		Assert.True(page.poolMalePhotoModel.activeSelf && !page.poolMaleModel.activeSelf);
 
 		page.skinSlider.value = 0.8f;
-		string photoFile = Application.persistentDataPath + "MaleNoname";
 		Assert.True(File.Exists(photoFile));
 		page.OnPhotoButtonPressed();
 		Assert.False(male.HasPhoto || File.Exists(photoFile));
@@ -346,7 +348,7 @@ public class MenuTests
 			AddModels(player, go.transform);
 			go.SetActive(true);
 		});
-		takePhoto();
+		takePhoto(picture);
 		page.OnReadyButtonPressed();
 		TestWorld.RunUntil(() => Application.loadedLevelName == "PoolGameMode");
 		Assert.True(player.malePhotoModel.activeSelf && !player.maleModel.activeSelf);
