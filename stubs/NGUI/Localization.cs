@@ -24,7 +24,8 @@ public class Localization
 	string mLanguage;
 	Dictionary<string, string> mDictionary = new Dictionary<string, string>();
 
-	/// <summary>Every file of the folder is a language: the file name without extension, lines "KEY = text".</summary>
+	/// <summary>Every file of the folder is a language: the file name without extension, lines "KEY = text".
+	/// Starts in the language kept under PlayerPrefs "Language" when it is known, else in English or the first.</summary>
 	Localization (string folder)
 	{
 		List<TextAsset> assets = new List<TextAsset>();
@@ -37,13 +38,15 @@ public class Localization
 		}
 		languages = assets.ToArray();
 
+		string kept = PlayerPrefs.GetString("Language", null);
 		string start = null;
 		foreach (TextAsset asset in languages) if (asset.name == "English") start = asset.name;
 		if (start == null && languages.Length > 0) start = languages[0].name;
 		if (start != null) currentLanguage = start;
+		currentLanguage = kept;
 	}
 
-	/// <summary>Name of the language in use; setting an unknown language is ignored.</summary>
+	/// <summary>Name of the language in use, kept under PlayerPrefs "Language"; setting an unknown language is ignored.</summary>
 	public string currentLanguage
 	{
 		get { return mLanguage; }
@@ -56,6 +59,7 @@ public class Localization
 				{
 					mDictionary = Parse(asset.text);
 					mLanguage = asset.name;
+					PlayerPrefs.SetString("Language", mLanguage);
 					return;
 				}
 			}

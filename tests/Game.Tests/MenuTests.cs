@@ -222,6 +222,34 @@ public class MenuTests
 	[Fact]
 	public void ChoosingFrenchStoresItAndTheMenuThenOpensTheSportPage()
 	{
+		RegisterLanguagePages();
+		StartMenu("MenuEntry", "MenuLanguageSelection", Root);
+		RunUntilShown("MenuLanguageSelection");
+		CarouselButton[] buttons = Page<LanguageSelectionPanel>("MenuLanguageSelection").Buttons;
+		Assert.Equal(new[] { "flag_fr", "flag_en", "flag_fr" }, buttons.Select(b => b.FirstSprite.spriteName));
+
+		buttons[0].SendMessage("OnClick");
+		Assert.Equal(new[] { "flag_en", "flag_fr", "flag_en" }, buttons.Select(b => b.FirstSprite.spriteName));
+		buttons[1].SendMessage("OnClick");
+		Assert.Equal("French", Localization.instance.currentLanguage);
+		Assert.Equal("French", new GameProfileHolder().GetCurrentProfile().GetPlayerId());
+
+		TestWorld.RunUntil(() => Host.LoadedLevels.Count(level => level == "MenuGameMode") == 2);
+		RunUntilShown(Root);
+		Assert.Equal("Natation", ((MSMenuGameSelectionButton)Page<GameModeSelectionPanel>(Root).Buttons[2]).titleLabel.text);
+
+		// The next start, on the same save folder: the sport page, in French.
+		string folder = Host.PersistentDataPath;
+		TestWorld.Reset();
+		Host.PersistentDataPath = folder;
+		RegisterLanguagePages();
+		StartMenu("MenuEntry", "MenuLanguageSelection", Root);
+		RunUntilShown(Root);
+		Assert.Equal("CHOISISSEZ UN SPORT", title.text);
+	}
+
+	void RegisterLanguagePages()
+	{
 		RegisterPage<MenuEntryScene>("MenuEntry", page =>
 		{
 			page.NeedBackButton = false;
@@ -239,20 +267,6 @@ public class MenuTests
 			}
 		});
 		RegisterSportPage();
-		StartMenu("MenuEntry", "MenuLanguageSelection", Root);
-		RunUntilShown("MenuLanguageSelection");
-		CarouselButton[] buttons = Page<LanguageSelectionPanel>("MenuLanguageSelection").Buttons;
-		Assert.Equal(new[] { "flag_fr", "flag_en", "flag_fr" }, buttons.Select(b => b.FirstSprite.spriteName));
-
-		buttons[0].SendMessage("OnClick");
-		Assert.Equal(new[] { "flag_en", "flag_fr", "flag_en" }, buttons.Select(b => b.FirstSprite.spriteName));
-		buttons[1].SendMessage("OnClick");
-		Assert.Equal("French", Localization.instance.currentLanguage);
-		Assert.Equal("French", new GameProfileHolder().GetCurrentProfile().GetPlayerId());
-
-		TestWorld.RunUntil(() => Host.LoadedLevels.Count(level => level == "MenuGameMode") == 2);
-		RunUntilShown(Root);
-		Assert.Equal("Natation", ((MSMenuGameSelectionButton)Page<GameModeSelectionPanel>(Root).Buttons[2]).titleLabel.text);
 	}
 
 	[Fact]

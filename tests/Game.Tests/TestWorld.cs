@@ -38,7 +38,7 @@ static class TestWorld
 		{
 			pair.Key.SetValue(null, pair.Value);
 		}
-		Localization.instance.currentLanguage = "English";
+		typeof(Localization).GetField("mInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		Host.RegisterScene("LoadingScreen", () => new GameObject("LoadingScreen").AddComponent<LoadingMgr>());
 	}
 
