@@ -14,10 +14,15 @@ namespace Core
         internal string m_requestedGameMode;
 
         /// <summary>
-        /// The name is kept at once; the loading screen then brings in the mode's scene.
+        /// The running mode ends first; the name is kept at once; the loading screen then brings in
+        /// the mode's scene.
         /// </summary>
         internal void LoadGameMode(string modeName)
         {
+            if (currentMode)
+            {
+                currentMode.Unload();
+            }
             currentModeName = modeName;
             LoadingMgr.LoadLevel(modeName, null);
         }

@@ -57,15 +57,25 @@ namespace Core
                 return;
             }
 
+            // A state that loads the next mode has already ended this one when NextState returns.
             int nextId = currentState.NextState();
-            if (nextId == currentState.StateId)
+            if (currentState == null || nextId == currentState.StateId)
             {
                 return;
             }
 
             if (pausedState != null && nextId == pausedState.StateId)
             {
-                ResumeGame();
+                // As the HUD's own resume, which first shows again the panel it showed before the pause.
+                HUDManager hud = FindObjectOfType(typeof(HUDManager)) as HUDManager;
+                if (hud != null)
+                {
+                    hud.SendMessage("Resume");
+                }
+                else
+                {
+                    ResumeGame();
+                }
                 return;
             }
 
@@ -118,8 +128,16 @@ namespace Core
             pausedState = null;
         }
 
+        /// <summary>
+        /// Ends the mode once: a disabled mode has already ended.
+        /// </summary>
         internal void Unload()
         {
+            if (!enabled)
+            {
+                return;
+            }
+            enabled = false;
             ExitCurrentStates();
             OnExit();
         }

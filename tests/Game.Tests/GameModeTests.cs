@@ -85,10 +85,22 @@ public class GameModeTests
 		Assert.True(s.Hud.IntroPanel.activeSelf);
 
 		TestWorld.RunUntil(() => s.State == 1002);
+		Host.Run(30, TestWorld.FrameTime);
+		s.Hud.TogglePause();
+		Host.Run(30, TestWorld.FrameTime);
+		timer = Seconds(s.Ui.timerLabel);
+		s.Pause.OnPauseNoButtonPressed();
+		Host.Run(2, TestWorld.FrameTime);
+		Assert.Same(s.Play, s.Mode.GetCurrentState());
+		Assert.True(s.Hud.HUDPanel.activeSelf);
+		Assert.False(s.Hud.PausePanel.activeSelf);
+		Assert.InRange(Seconds(s.Ui.timerLabel), timer - 0.05f, timer - 0.02f);
+
 		s.Hud.TogglePause();
 		s.Pause.OnPauseYesButtonPressed();
 		TestWorld.RunUntil(() => Application.loadedLevelName == "MenuGameMode");
 		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0, TestWorld.MusicPlaying());
 	}
 
 	MessageBoxPanel BuildMessageBox()

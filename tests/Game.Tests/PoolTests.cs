@@ -51,7 +51,7 @@ public class PoolTests
 	{
 		Host.RegisterScene("PoolGameMode", () =>
 		{
-			TestWorld.AddSounds("SFX_Go", "SFX_Dive", "SFX_Swimming");
+			TestWorld.AddSounds("SFX_Go", "SFX_Dive", "SFX_Swimming", "MUS_Main_1", "MUS_Main_2");
 			GameObject prefabs = new GameObject("Prefabs");
 			prefabs.SetActive(false);
 			GameObject poolObject = new GameObject("Pool");
@@ -64,6 +64,7 @@ public class PoolTests
 
 			GameObject modeObject = new GameObject("PoolGameMode");
 			mode = modeObject.AddComponent<PoolGameMode>();
+			mode.playMusic = true;
 			ui = modeObject.AddComponent<PoolUIManager>();
 			RaceIntroState intro = modeObject.AddComponent<RaceIntroState>();
 			PoolPlayState play = modeObject.AddComponent<PoolPlayState>();
@@ -296,6 +297,11 @@ public class PoolTests
 		Go();
 		Swim(1f);
 		Assert.True(swimmers[0].transform.position.z > 0f);
+
+		PoolGameMode raced = mode;
+		mode.GetComponent<PoolPlayState>().OnReplayButtonPressed();
+		TestWorld.RunUntil(() => mode != raced && mode.GetCurrentState() != null);
+		Assert.Equal(1, TestWorld.MusicPlaying());
 	}
 
 	[Theory]

@@ -122,8 +122,16 @@ public class SkiTests
 	[Fact]
 	public void SkierRunsTheEndlessSlopeScoresAndKeepsTheBest()
 	{
+		Host.RegisterScene("MenuGameMode", () =>
+		{
+			TestWorld.AddSounds("MUS_Main_1", "MUS_Main_2");
+			TestWorld.Add<MSMenuGameMode>("MenuGameMode").playMusic = true;
+		});
+		TestWorld.LoadMode("MenuGameMode");
+		TestWorld.RunUntil(() => TestWorld.MusicPlaying() == 1);
 		TestWorld.LoadMode("SkiGameMode");
 		TestWorld.RunUntil(() => Playing("VO_Three"));
+		Assert.Equal(1, TestWorld.MusicPlaying());
 		Assert.Equal("MotionSport_chiffre3", ui.countdownSprite.spriteName);
 		Assert.False(Playing("SFX_Go") || skier.IsRunning);
 		TestWorld.RunUntil(() => skier.IsRunning);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Core;
@@ -88,6 +89,14 @@ static class TestWorld
 		{
 			Add<AudioData>(id).clips = new List<AudioClip> { new AudioClip(id) };
 		}
+	}
+
+	/// <summary>
+	/// How many music tracks (MUS_ ids) are playing.
+	/// </summary>
+	internal static int MusicPlaying()
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>().Count(source => source.isPlaying && source.clip.name.StartsWith("MUS_"));
 	}
 
 	internal static T Add<T>(string name, Transform parent = null) where T : Component
