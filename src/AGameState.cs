@@ -26,7 +26,7 @@ public abstract class AGameState : MonoBehaviour
 		}
 	}
 
-	protected HUDManager HudManager
+	protected internal HUDManager HudManager
 	{
 		get
 		{

@@ -67,7 +67,7 @@ namespace Core
             if (pausedState != null && nextId == pausedState.StateId)
             {
                 // As the HUD's own resume, which first shows again the panel it showed before the pause.
-                HUDManager hud = FindObjectOfType(typeof(HUDManager)) as HUDManager;
+                HUDManager hud = currentState.HudManager;
                 if (hud != null)
                 {
                     hud.SendMessage("Resume");
