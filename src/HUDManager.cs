@@ -272,7 +272,6 @@ public class HUDManager : MonoBehaviour
 	{
 		onGameCustomExit += ExitToRestart;
 		AskGameExitConfirmation();
-		ExitToRestart();
 	}
 	
 	void ExitToRestart()

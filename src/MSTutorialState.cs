@@ -43,6 +43,8 @@ public class MSTutorialState : AGameState
         this.IsPausable							= true;
         this.cameraToActivate.gameObject.SetActive(true);
         this.cameraMover.GetComponent<Animator>().enabled = true;
+        m_tipIndex = 0;
+        ShowNextButton();
         HidePreviousButton();
         if (HudManager != null)
         {
@@ -82,7 +84,7 @@ public class MSTutorialState : AGameState
                 Animator lAnimator = this.cameraMover.GetComponent<Animator>();
                 // Rewinds the current animation to its start before disabling the animator, so the
                 // next entry replays the camera move from the beginning.
-                lAnimator.Play(lAnimator.GetCurrentAnimatorStateInfo(-1).nameHash, -1, 0f);
+                lAnimator.Play(lAnimator.GetCurrentAnimatorStateInfo(0).nameHash, -1, 0f);
                 lAnimator.enabled = false;
                 this.cameraToDeactivate.gameObject.SetActive(false);
             }

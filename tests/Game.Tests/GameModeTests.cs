@@ -163,6 +163,11 @@ public class GameModeTests
 		Assert.False(MessageBox.IsMessageBoxDisplayed());
 		Host.Run(10, TestWorld.FrameTime);
 		Assert.DoesNotContain("MenuGameMode", Host.LoadedLevels);
+		s.Hud.SendMessage("Restart");
+		Host.Frame(TestWorld.FrameTime);
+		panel.SendMessage("OnNo");
+		Host.Run(10, TestWorld.FrameTime);
+		Assert.Single(Host.LoadedLevels, "FootGameMode");
 
 		s.Hud.SendMessage("Quit");
 		Host.Frame(TestWorld.FrameTime);
@@ -223,5 +228,32 @@ public class GameModeTests
 		Host.Frame(TestWorld.FrameTime);
 		Assert.Equal("next 1003,exit 1003", string.Join(",", log));
 		Assert.Equal(1001, mode.GetCurrentState().StateId);
+	}
+
+	[Fact]
+	public void TutorialPagesItsTipsAndStartsAgainFromTheFirst()
+	{
+		TestMode mode = Machine(1011, true);
+		MSTutorialState tutorial = mode.gameObject.AddComponent<MSTutorialState>();
+		tutorial.tipCount = 3;
+		tutorial.localization = "HUD_FOOT_TUTO_DESC_";
+		tutorial.nextButton = new GameObject("Next");
+		tutorial.previousButton = new GameObject("Previous");
+		tutorial.tipLabel = TestWorld.Add<UILabel>("Tip");
+		tutorial.cameraMover = TestWorld.Add<Animator>("CameraMover").gameObject;
+		tutorial.cameraToActivate = tutorial.cameraToDeactivate = TestWorld.Add<Camera>("Camera");
+		TestWorld.Add<HUDManager>("HUD").TutorialPanel = new GameObject("TutorialPanel");
+		TestWorld.RunUntil(() => mode.GetCurrentState() == tutorial);
+		tutorial.OnNextButtonPressed();
+		tutorial.OnNextButtonPressed();
+		Assert.Equal("Stop as many balls as you can before the time runs out.", tutorial.tipLabel.text);
+		Assert.False(tutorial.nextButton.activeSelf);
+
+		tutorial.OnCloseTutorialButtonPressed();
+		Host.Run(2, TestWorld.FrameTime);
+		Assert.Same(tutorial, mode.GetCurrentState());
+		Assert.Equal("Move your hands to stop the shots.", tutorial.tipLabel.text);
+		Assert.True(tutorial.nextButton.activeSelf);
+		Assert.False(tutorial.previousButton.activeSelf);
 	}
 }
