@@ -24,9 +24,11 @@ public class InteropWatch
 		m_isConnected = handHeld.CallStatic<bool>("GetEffectiveConnexion");
 		if(m_isConnected)
 		{
-			// When the watch is not connected, m_sensorClass keeps its last value and is not
-			// cleared.
 			m_sensorClass = handHeld;
+		}
+		else
+		{
+			m_sensorClass = null;
 		}
 	}
 

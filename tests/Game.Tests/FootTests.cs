@@ -189,6 +189,9 @@ public class FootTests
 		s.Watch.AngleX = 2f;
 		Host.Run(30, TestWorld.FrameTime);
 		Assert.InRange(s.Keeper.transform.localPosition.x, -1.65f, -1.3f);
+		s.Watch.Connected = false;
+		Host.Run(30, TestWorld.FrameTime);
+		Assert.InRange(s.Keeper.transform.localPosition.x, -0.3f, 0.3f);
 
 		foreach (int total in new[] { 10, 30, 60, 100, 150, 200 })
 		{

@@ -117,7 +117,8 @@ public class TestWatch
 {
 	public float AngleX;
 	public Vector3 Acceleration;
-	public bool GetEffectiveConnexion() { return true; }
+	public bool Connected = true;
+	public bool GetEffectiveConnexion() { return Connected; }
 	public float GetAngleX() { return AngleX; }
 	public float GetAngleY() { return 0f; }
 	public float GetAccelGravX() { return Acceleration.x; }
