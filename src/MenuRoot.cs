@@ -320,11 +320,12 @@ public class MenuRoot : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// In immediate mode the page under the top is hidden here and removed unless it StaysInStack.
-	/// This mirrors the non-immediate path in LoadNextPage.
+	/// In immediate mode the page left is hidden here and, going forward, removed unless it
+	/// StaysInStack. This mirrors the non-immediate path in LoadNextPage.
 	/// </summary>
 	public void TransitionFinished()
 	{
+		bool GoingTo = mState == MenuState.TransitioningTo;
 		SetState( MenuState.Idle );
 	
 		if( _immediateTransition )
@@ -334,7 +335,7 @@ public class MenuRoot : MonoBehaviour {
 	            LastPageBeforeNext.SetActive( false );
 	            
 	            BasePanel panel = LastPageBeforeNext.GetComponent<BasePanel>();
-	            if( panel != null && !panel.StaysInStack )
+	            if( GoingTo && panel != null && !panel.StaysInStack )
 	            {
 	                MenuPagesLeft.RemoveAt( MenuPagesLeft.Count - 2 );
 	            }
@@ -459,7 +460,7 @@ public class MenuRoot : MonoBehaviour {
 			// An empty key or "COMMON_VOID" means the page has no title.
 			bool NeedTitle 		= panel.TitleLocKey != string.Empty && panel.TitleLocKey != "COMMON_VOID";
 
-			if( NeedBackButton )
+			if( NeedBackButton && BackButtonObject )
 			{
 				// A button that is already visible keeps its label. HideUnneededInfo fades it out
 				// only when the need or the label changes.
@@ -537,7 +538,7 @@ public class MenuRoot : MonoBehaviour {
 
 		if( NextPanelDiffers )
 		{
-			if( CurrentNeedsBackButton )
+			if( CurrentNeedsBackButton && BackButtonObject )
 			{
 				BackButtonObject.SendMessage( "Disappear" );
 			}

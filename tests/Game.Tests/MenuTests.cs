@@ -427,15 +427,19 @@ public class MenuTests
 	}
 
 	[Theory]
-	[InlineData(true, "PageA")]
-	[InlineData(false, Root)]
-	public void BackReachesTheLeftPageOnlyWhenItStaysInStack(bool staysInStack, string shownAfterBack)
+	[InlineData(true, "PageA", false)]
+	[InlineData(false, Root, false)]
+	[InlineData(true, "PageA", true)]
+	public void BackReachesTheLeftPageOnlyWhenItStaysInStack(bool staysInStack, string shownAfterBack, bool immediate)
 	{
-		StartMenuWithPages(page => page.StaysInStack = staysInStack, null);
+		StartMenuWithPages(page => page.StaysInStack = staysInStack, page => page.StaysInStack = false);
+		root._immediateTransition = immediate;
 		GoTo("PageA");
 		GoTo("PageB");
 		back.SendMessage("OnClick");
 		RunUntilShown(shownAfterBack);
+		back.SendMessage("OnClick");
+		RunUntilShown(Root);
 	}
 
 	[Theory]
