@@ -36,7 +36,7 @@ internal class Splashscreens : MonoBehaviour
 		Splashs[ SplashNumber ].SetActive( false );
 		SplashNumber--;
 		
-		if( SplashNumber > 0 )
+		if( SplashNumber >= 0 )
 		{
 			Splashs[ SplashNumber ].SetActive( true );
 		}

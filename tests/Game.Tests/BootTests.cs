@@ -61,4 +61,21 @@ public class BootTests
 		TestWorld.RunUntil(() => Application.loadedLevelName == "MenuGameMode");
 		Assert.Equal(new[] { "Disclaimer", "LoadingScreen", "MenuGameMode" }, Host.LoadedLevels);
 	}
+
+	[Fact]
+	public void SplashesShowFromTheLastDownToTheFirst()
+	{
+		GameObject boot = new GameObject("Splashscreens");
+		boot.SetActive(false);
+		Splashscreens splashes = boot.AddComponent<Splashscreens>();
+		splashes.Splashs = new[] { new GameObject("Splash0"), new GameObject("Splash1") };
+		splashes.Splashs[0].SetActive(false);
+		splashes.SplashDuration = 1f;
+		boot.SetActive(true);
+
+		TestWorld.RunUntil(() => !splashes.Splashs[1].activeSelf);
+		Assert.True(splashes.Splashs[0].activeSelf);
+		TestWorld.RunUntil(() => !splashes);
+		Assert.False(splashes.Splashs[0].activeSelf);
+	}
 }
