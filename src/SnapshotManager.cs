@@ -31,6 +31,7 @@ class SnapshotManager : MonoBehaviour
 		if( mTexture )
 		{
 			byte[] buffer = mTexture.EncodeToPNG();
+			CurrentTime = DateTime.Now;
 			
 			File.WriteAllBytes( GetSavingPath(), buffer );
 		}
@@ -38,8 +39,7 @@ class SnapshotManager : MonoBehaviour
 	
 	protected virtual string GetSavingPath()
 	{
-		// The file name is the binary DateTime value plus ".png", appended directly to
-		// persistentDataPath.
-		return Application.persistentDataPath + CurrentTime.ToBinary().ToString() + ".png";
+		// The file name is the binary DateTime value of the save plus ".png", in persistentDataPath.
+		return Application.persistentDataPath + "/" + CurrentTime.ToBinary().ToString() + ".png";
 	}
 }
