@@ -81,11 +81,13 @@ public class BasicQuad : MonoBehaviour
 		mesh.triangles = triangles;
 		
 		Vector3[] normals = new Vector3[4];
+		// The front face looks toward -Z when the quad stands in XY, and up when it lies in XZ.
+		Vector3 normal = CurrentHeightUnit == HeightUnit.HU_YHeight ? -Vector3.forward : Vector3.up;
 		
-		normals[0] = -Vector3.forward;
-		normals[1] = -Vector3.forward;
-		normals[2] = -Vector3.forward;
-		normals[3] = -Vector3.forward;
+		normals[0] = normal;
+		normals[1] = normal;
+		normals[2] = normal;
+		normals[3] = normal;
 		
 		mesh.normals = normals;
 		

@@ -9,12 +9,11 @@ internal class ToggleMuteButton : MonoBehaviour {
 	{
 		mToggle				= GetComponent<UIToggle>();
 
-		// The toggle starts from the current sound setting. Later changes pass the toggle value to
-		// ToggleSound.
-		mToggle.startsActive = Singleton<GameServices>.Instance.musicPlayer.SoundActive;
-
 		if( mToggle != null )
 		{
+			// The toggle starts from the current sound setting. Later changes pass the toggle value
+			// to ToggleSound.
+			mToggle.startsActive = Singleton<GameServices>.Instance.musicPlayer.SoundActive;
 			EventDelegate.Add( mToggle.onChange, OnToggleChange );
 		}
 	}

@@ -32,7 +32,7 @@ internal class TutorialState : AGameState
 	
 	internal override int  NextState()
 	{
-		if(line || HudManager.TutorialPanel == null) 
+		if(line || (HudManager && HudManager.TutorialPanel == null)) 
 		{
 			if(OutState != null)
 			{
