@@ -392,9 +392,9 @@ public class Vehicle : MonoBehaviour
 		MarkerDeltas[1] = this.markerDelta;
 		
 		// Samples points MarkerWidth ahead and behind to get the facing direction along the track.
-		ComputeNextCircuitPosition(ref SideMarker, ref SideNextMarker, ref RoadPieces[0], ref RoadMarkers[0], ref MarkerDeltas[0], ref InterMarkerDelta, MarkerWidth);
+		ComputeNextCircuitPosition(ref SideMarker, ref SideNextMarker, ref RoadPieces[0], ref RoadMarkers[0], ref MarkerDeltas[0], ref TrackTotalDistance[0], MarkerWidth);
 		
-		ComputeNextCircuitPosition(ref SideMarker, ref SideNextMarker, ref RoadPieces[1], ref RoadMarkers[1], ref MarkerDeltas[1], ref InterMarkerDelta, -MarkerWidth);
+		ComputeNextCircuitPosition(ref SideMarker, ref SideNextMarker, ref RoadPieces[1], ref RoadMarkers[1], ref MarkerDeltas[1], ref TrackTotalDistance[1], -MarkerWidth);
 		
 		Vector3 TargetPos = Circuit.GetPointPosition(RoadPieces[0], RoadMarkers[0], MarkerDeltas[0] / TrackTotalDistance[0]) - Circuit.GetPointPosition(RoadPieces[1], RoadMarkers[1], MarkerDeltas[1] / TrackTotalDistance[1]);
 		TargetPos.Normalize();

@@ -180,6 +180,8 @@ public class SkiTests
 		Enter<TriggerMalus>("Malus");
 		Assert.Equal("430", ui.scoreLabel.text);
 		Assert.Equal("x1", ui.comboLabel.text);
+		skier.GetComponent<Player>().RestoreVehicleState(1, 2, 1f, 0.5f);
+		Near(Step.normalized, skier.transform.forward);
 
 		FinishRace();
 		Assert.Equal("430", ui.resultLabel.text);
