@@ -600,7 +600,14 @@ internal abstract class ARaceGame: MSAGameMode, IFinishLineCallBack, IRaceStateM
 
 
 
-        startRotation = racers [0].transform.rotation;
+        // Only the first call's rotation is kept, as ResetRacersPositions reads the first positions.
+        if (startPositions.Count == racers.Count)
+
+        {
+
+            startRotation = racers [0].transform.rotation;
+
+        }
 
     }
 
