@@ -20,6 +20,7 @@ class FootOutroState : OutroState
 		base.OnEnter();
 
 		IsPausable = true;
+		Reset();
 
 		if (cameraMover == false || cameraToActivate == false || cameraToDeactivate == false)
 		{
@@ -44,8 +45,6 @@ class FootOutroState : OutroState
 
 	internal override int NextState()
 	{
-		// The timer is only reset by Reset(), so a second outro in the same instance can skip the
-		// wait.
 		if (m_curTimer < waitBeforResultTimer)
 		{
 			m_curTimer += Time.deltaTime;

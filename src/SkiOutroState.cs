@@ -33,6 +33,7 @@ class SkiOutroState : OutroState {
 	{
 		base.OnEnter();
 		IsPausable = true;
+		Reset();
 		
 		if(cameraMover && cameraToActivate && cameraToDeactivate)
 		{
