@@ -36,6 +36,7 @@ class RunnerMotor : ARacerMotor
         if (_animationEvent != null)
         {
             _animationEvent.OnFootStep += OnFootStep;
+            _animationEvent.OnJumpLanding += OnJumpLanding;
         }
     }
 	

@@ -24,9 +24,9 @@ class SkiCameraTracking : MonoBehaviour
 
     void Start()
     {
-        // FindGameObjectWithTag returns null when nothing is tagged, so reading .transform on it
-        // throws before the check below runs.
-        playerTransform = GameObject.FindGameObjectWithTag("Player").transform;
+        // FindGameObjectWithTag returns null when nothing is tagged.
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        playerTransform = player ? player.transform : null;
 
         if (!playerTransform)
         {
