@@ -107,8 +107,8 @@ public class PoolAIController : MonoBehaviour, IRaceController
 	{
 		enabled = true;
 
-		// This overwrites the randomized count, so every race starts with maxBoostCount boosts.
-		m_boostRemainingCount = maxBoostCount;
+		// Every race starts with a new randomized boost count.
+		m_boostRemainingCount = Random.Range(minBoostCount, maxBoostCount);
 
 		// This forces Normal mode and base speed at race start.
 		StopRecovering();

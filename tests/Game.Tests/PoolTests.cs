@@ -117,7 +117,7 @@ public class PoolTests
 					ai.minBoostDuration = ai.maxBoostDuration = 1f;
 					ai.minRecoveryTime = ai.maxRecoveryTime = 1f;
 					ai.minTriggerRange = ai.maxTriggerRange = 2f;
-					ai.maxBoostCount = 2;
+					ai.minBoostCount = ai.maxBoostCount = 2;
 				}
 				swimmers[i] = s.AddComponent<PoolSwimmerMotor>();
 				swimmers[i].fxManager = fx;
