@@ -51,12 +51,12 @@ public class AchievementManager : OptionDataBase
     /// </summary>
     public void Load(TinyXmlReader reader)
     {
-        bool starBronze = reader.wl("iBSD", out bronzeStars);
-        bool starSilver = reader.wl("iSSD", out silverStars);
-        bool starGold = reader.wl("iGSD", out goldStars);
+        bool starBronze = reader.Read("iBSD", out bronzeStars);
+        bool starSilver = reader.Read("iSSD", out silverStars);
+        bool starGold = reader.Read("iGSD", out goldStars);
 
         int elementsCount = 0;
-        bool worldTravel = reader.wl("bWTD", out elementsCount);
+        bool worldTravel = reader.Read("bWTD", out elementsCount);
         // A count of zero keeps the current array, so a default-sized array survives a load with
         // no world data.
         if(elementsCount!=0)
@@ -66,12 +66,12 @@ public class AchievementManager : OptionDataBase
             { 
                 // Each element is stored under the count key plus its index, e.g. "bWTD0",
                 // "bWTD1".
-                reader.wl("bWTD" + i, out WorldTravelerData[i]);
+                reader.Read("bWTD" + i, out WorldTravelerData[i]);
             }
         }
 
         elementsCount = 0;
-        bool mellatro = reader.wl("LiZT", out elementsCount);
+        bool mellatro = reader.Read("LiZT", out elementsCount);
         // Cleared before reading so a second Load does not append to the earlier list.
         MellatroTechnique.Clear();
         if (elementsCount != 0)
@@ -79,21 +79,21 @@ public class AchievementManager : OptionDataBase
             for (int i = 0; i < elementsCount; i++)
             {
                 int aux=0;
-                bool mellatroElement = reader.wl("LiZT" + i, out aux);
+                bool mellatroElement = reader.Read("LiZT" + i, out aux);
                 MellatroTechnique.Add(aux);
             }
         }
 
-        bool score = reader.wl("iHFICD", out hfiCalories);
+        bool score = reader.Read("iHFICD", out hfiCalories);
 
-        bool danceAbility = reader.wl("iTDD", out totalDancer);
+        bool danceAbility = reader.Read("iTDD", out totalDancer);
 
-        bool classBronze = reader.wl("iBCD", out bronzeClass);
-        bool classSilver = reader.wl("iSCD", out silverClass);
-        bool classGold = reader.wl("iGCD", out goldClass);
+        bool classBronze = reader.Read("iBCD", out bronzeClass);
+        bool classSilver = reader.Read("iSCD", out silverClass);
+        bool classGold = reader.Read("iGCD", out goldClass);
 
-        bool calories = reader.wl("iNWDD", out nbWeekDays);
-        bool minutes = reader.wl("iNMHD", out nbMonthHours);
+        bool calories = reader.Read("iNWDD", out nbWeekDays);
+        bool minutes = reader.Read("iNMHD", out nbMonthHours);
     }
 
     /// <summary>
@@ -102,47 +102,47 @@ public class AchievementManager : OptionDataBase
     /// </summary>
     public void Save(TinyXmlWriter writer)
     {
-        writer.wq("iBSD", bronzeStars);
-        writer.wq("iSSD", silverStars);
-        writer.wq("iGSD", goldStars);
+        writer.Write("iBSD", bronzeStars);
+        writer.Write("iSSD", silverStars);
+        writer.Write("iGSD", goldStars);
 
         // A null array is written as count zero, which Load reads back as "keep the default".
         if (WorldTravelerData == null)
         {
-            writer.wq("bWTD", 0);
+            writer.Write("bWTD", 0);
         }
         else
         {
-            writer.wq("bWTD", WorldTravelerData.Length);
+            writer.Write("bWTD", WorldTravelerData.Length);
             for (int i = 0; i < WorldTravelerData.Length; i++)
             {
-                writer.wq("bWTD" + i, WorldTravelerData[i]);
+                writer.Write("bWTD" + i, WorldTravelerData[i]);
             }
         }
 
         if (MellatroTechnique == null)
         {
-            writer.wq("LiZT", 0);
+            writer.Write("LiZT", 0);
         }
         else
         {
-            writer.wq("LiZT", MellatroTechnique.Count);
+            writer.Write("LiZT", MellatroTechnique.Count);
             for (int i = 0; i < MellatroTechnique.Count; i++)
             {
-                writer.wq("LiZT" + i, MellatroTechnique[i]);
+                writer.Write("LiZT" + i, MellatroTechnique[i]);
             }
         }
 
-        writer.wq("iHFICD", hfiCalories);
+        writer.Write("iHFICD", hfiCalories);
 
-        writer.wq("iTDD", totalDancer);
+        writer.Write("iTDD", totalDancer);
 
-        writer.wq("iBCD", bronzeClass);
-        writer.wq("iSCD", silverClass);
-        writer.wq("iGCD", goldClass);
+        writer.Write("iBCD", bronzeClass);
+        writer.Write("iSCD", silverClass);
+        writer.Write("iGCD", goldClass);
 
-        writer.wq("iNWDD", nbWeekDays);
-        writer.wq("iNMHD", nbMonthHours);
+        writer.Write("iNWDD", nbWeekDays);
+        writer.Write("iNMHD", nbMonthHours);
     }
 
 

@@ -16,9 +16,9 @@ public class ScoreData : Core.OptionDataBase
     internal void ReadFields(TinyXmlReader reader)
     {
         // Keys must match those in WriteFields.
-        bool b = reader.wl("Owner", out owner);
-        reader.wl("GameID", out gameId);
-        reader.wl("Score", out score);
+        bool b = reader.Read("Owner", out owner);
+        reader.Read("GameID", out gameId);
+        reader.Read("Score", out score);
     }
     public ScoreData()
     {
@@ -29,8 +29,8 @@ public class ScoreData : Core.OptionDataBase
     }
     internal void WriteFields(TinyXmlWriter writer)
     {
-        writer.wq("Owner", owner);
-        writer.wq("GameID", gameId);
-        writer.wq("Score", score);
+        writer.Write("Owner", owner);
+        writer.Write("GameID", gameId);
+        writer.Write("Score", score);
     }
 }

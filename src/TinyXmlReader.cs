@@ -17,28 +17,28 @@ public class TinyXmlReader
 		groups.Push(document.DocumentElement);
 	}
 
-	public bool wl(string key, out int value)
+	public bool Read(string key, out int value)
 	{
 		string text;
 		value = 0;
-		return wl(key, out text) && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
+		return Read(key, out text) && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
 	}
 
-	public bool wl(string key, out float value)
+	public bool Read(string key, out float value)
 	{
 		string text;
 		value = 0f;
-		return wl(key, out text) && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+		return Read(key, out text) && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 	}
 
-	public bool wl(string key, out bool value)
+	public bool Read(string key, out bool value)
 	{
 		string text;
 		value = false;
-		return wl(key, out text) && bool.TryParse(text, out value);
+		return Read(key, out text) && bool.TryParse(text, out value);
 	}
 
-	public bool wl(string key, out string value)
+	public bool Read(string key, out string value)
 	{
 		XmlElement element = groups.Peek()[key];
 		value = element != null ? element.InnerText : null;

@@ -18,22 +18,22 @@ public class TinyXmlWriter
 		groups.Push((XmlElement)document.AppendChild(document.CreateElement("Profile")));
 	}
 
-	public void wq(string key, int value)
+	public void Write(string key, int value)
 	{
-		wq(key, value.ToString(CultureInfo.InvariantCulture));
+		Write(key, value.ToString(CultureInfo.InvariantCulture));
 	}
 
-	public void wq(string key, float value)
+	public void Write(string key, float value)
 	{
-		wq(key, value.ToString("R", CultureInfo.InvariantCulture));
+		Write(key, value.ToString("R", CultureInfo.InvariantCulture));
 	}
 
-	public void wq(string key, bool value)
+	public void Write(string key, bool value)
 	{
-		wq(key, value ? "true" : "false");
+		Write(key, value ? "true" : "false");
 	}
 
-	public void wq(string key, string value)
+	public void Write(string key, string value)
 	{
 		groups.Peek().AppendChild(document.CreateElement(key)).InnerText = value ?? string.Empty;
 	}
@@ -41,7 +41,7 @@ public class TinyXmlWriter
 	/// <summary>
 	/// Ends the document and writes the file.
 	/// </summary>
-	public void wq(bool encrypted)
+	public void Close(bool encrypted)
 	{
 		document.Save(path);
 	}

@@ -75,7 +75,7 @@ namespace Core
         {
             int genderValue;
             ModeProfile mode = ModeProfiles[modeName];
-            if (reader.wl("SelectedGender", out genderValue))
+            if (reader.Read("SelectedGender", out genderValue))
             {
                 mode.Gender = (EGender)genderValue;
             }
@@ -86,7 +86,7 @@ namespace Core
         private void SerializeFaceRecords(TinyXmlWriter writer, string modeName)
         {
             ModeProfile mode = ModeProfiles[modeName];
-            writer.wq("SelectedGender", (int)mode.Gender);
+            writer.Write("SelectedGender", (int)mode.Gender);
             SerializeFaceRecord(writer, mode.MaleFace, EGender.Male);
             SerializeFaceRecord(writer, mode.FemaleFace, EGender.Female);
         }
@@ -99,10 +99,10 @@ namespace Core
         {
             bool hasPhoto;
             string key = gender.ToString();
-            reader.wl(key + "Skin", out face.SkinValue);
-            reader.wl(key + "Cloth", out face.ClothValue);
-            reader.wl(key + "Customized", out face.IsCustomized);
-            reader.wl(key + "Photo", out hasPhoto);
+            reader.Read(key + "Skin", out face.SkinValue);
+            reader.Read(key + "Cloth", out face.ClothValue);
+            reader.Read(key + "Customized", out face.IsCustomized);
+            reader.Read(key + "Photo", out hasPhoto);
             if (hasPhoto && File.Exists(GetFacePhotoPath(gender)))
             {
                 Texture2D photo = new Texture2D(2, 2);
@@ -114,10 +114,10 @@ namespace Core
         private void SerializeFaceRecord(TinyXmlWriter writer, FaceRecord face, EGender gender)
         {
             string key = gender.ToString();
-            writer.wq(key + "Skin", face.SkinValue);
-            writer.wq(key + "Cloth", face.ClothValue);
-            writer.wq(key + "Customized", face.IsCustomized);
-            writer.wq(key + "Photo", face.HasPhoto);
+            writer.Write(key + "Skin", face.SkinValue);
+            writer.Write(key + "Cloth", face.ClothValue);
+            writer.Write(key + "Customized", face.IsCustomized);
+            writer.Write(key + "Photo", face.HasPhoto);
             if (face.HasPhoto)
             {
                 File.WriteAllBytes(GetFacePhotoPath(gender), face.PhotoTexture.EncodeToPNG());
@@ -135,25 +135,25 @@ namespace Core
         private void SerializeScoreRecord(TinyXmlReader reader, string modeName)
         {
             ScoreRecord record = new ScoreRecord();
-            if (!reader.wl("ScoreRaw", out record.RawScore))
+            if (!reader.Read("ScoreRaw", out record.RawScore))
             {
                 return;
             }
-            reader.wl("ScoreRank", out record.Score);
-            reader.wl("ScoreOwner", out record.SavePath);
-            reader.wl("ScoreMode", out record.ModeKey);
-            reader.wl("ScoreTime", out record.Timestamp);
+            reader.Read("ScoreRank", out record.Score);
+            reader.Read("ScoreOwner", out record.SavePath);
+            reader.Read("ScoreMode", out record.ModeKey);
+            reader.Read("ScoreTime", out record.Timestamp);
             ModeProfiles[modeName].Scores = record;
         }
 
         private void SerializeScoreRecord(TinyXmlWriter writer, string modeName)
         {
             ScoreRecord record = ModeProfiles[modeName].Scores;
-            writer.wq("ScoreRaw", record.RawScore);
-            writer.wq("ScoreRank", record.Score);
-            writer.wq("ScoreOwner", record.SavePath);
-            writer.wq("ScoreMode", record.ModeKey);
-            writer.wq("ScoreTime", record.Timestamp);
+            writer.Write("ScoreRaw", record.RawScore);
+            writer.Write("ScoreRank", record.Score);
+            writer.Write("ScoreOwner", record.SavePath);
+            writer.Write("ScoreMode", record.ModeKey);
+            writer.Write("ScoreTime", record.Timestamp);
         }
         #endregion
     }

@@ -163,20 +163,20 @@ namespace Core
         {
             int genderValue;
             string birthText;
-            reader.wl("Name", out name);
-            if (reader.wl("Gender", out genderValue))
+            reader.Read("Name", out name);
+            if (reader.Read("Gender", out genderValue))
             {
                 gender = (EGender)genderValue;
             }
-            if (reader.wl("BirthDate", out birthText))
+            if (reader.Read("BirthDate", out birthText))
             {
                 birthDate = DateTime.Parse(birthText, System.Globalization.CultureInfo.InvariantCulture);
             }
-            reader.wl("ShowTutorial", out showTutorial);
-            reader.wl("IsNewPlayer", out isNewPlayer);
-            reader.wl("MusicEnabled", out musicEnabled);
-            reader.wl("EffectsEnabled", out effectsEnabled);
-            reader.wl("Language", out extraText);
+            reader.Read("ShowTutorial", out showTutorial);
+            reader.Read("IsNewPlayer", out isNewPlayer);
+            reader.Read("MusicEnabled", out musicEnabled);
+            reader.Read("EffectsEnabled", out effectsEnabled);
+            reader.Read("Language", out extraText);
             if (achievements != null)
             {
                 achievements.Load(reader);
@@ -184,14 +184,14 @@ namespace Core
         }
         void aew(TinyXmlWriter writer)
         {
-            writer.wq("Name", name);
-            writer.wq("Gender", (int)gender);
-            writer.wq("BirthDate", birthDate.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
-            writer.wq("ShowTutorial", showTutorial);
-            writer.wq("IsNewPlayer", isNewPlayer);
-            writer.wq("MusicEnabled", musicEnabled);
-            writer.wq("EffectsEnabled", effectsEnabled);
-            writer.wq("Language", extraText);
+            writer.Write("Name", name);
+            writer.Write("Gender", (int)gender);
+            writer.Write("BirthDate", birthDate.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
+            writer.Write("ShowTutorial", showTutorial);
+            writer.Write("IsNewPlayer", isNewPlayer);
+            writer.Write("MusicEnabled", musicEnabled);
+            writer.Write("EffectsEnabled", effectsEnabled);
+            writer.Write("Language", extraText);
             if (achievements != null)
             {
                 achievements.Save(writer);

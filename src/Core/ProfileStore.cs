@@ -97,7 +97,7 @@ namespace Core
             // persistentDataPath.
             TinyXmlWriter writer = new TinyXmlWriter(text2, false);
             profiles[index].Save(writer);
-            writer.wq(false);
+            writer.Close(false);
         }
         internal override string GetCurrentProfileName()
         {

@@ -25,14 +25,14 @@ namespace Core
         void aff(TinyXmlReader reader)
         {
             int count;
-            reader.wl("ScoreCount", out count);
+            reader.Read("ScoreCount", out count);
             scores.Clear();
             for (int i = 0; i < count; i++)
             {
                 string key;
                 ScoreData data = new ScoreData();
                 reader.TestStartElement("ScoreData" + i);
-                reader.wl("Key", out key);
+                reader.Read("Key", out key);
                 data.Load(reader);
                 reader.TestEndElement("ScoreData" + i);
                 scores[key] = data;
@@ -41,11 +41,11 @@ namespace Core
         void aff(TinyXmlWriter writer)
         {
             int i = 0;
-            writer.wq("ScoreCount", scores.Count);
+            writer.Write("ScoreCount", scores.Count);
             foreach (KeyValuePair<string, ScoreData> pair in scores)
             {
                 writer.StartElement("ScoreData" + i);
-                writer.wq("Key", pair.Key);
+                writer.Write("Key", pair.Key);
                 pair.Value.Save(writer);
                 writer.EndElement("ScoreData" + i);
                 i++;

@@ -110,7 +110,7 @@ public class ProfileTests
 		saved.NbMonthHoursData = 12;
 		TinyXmlWriter writer = new TinyXmlWriter(SavePath, false);
 		saved.Save(writer);
-		writer.wq(false);
+		writer.Close(false);
 
 		AchievementManager loaded = new AchievementManager();
 		loaded.MellatroTechnique.Add(99);
