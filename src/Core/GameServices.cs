@@ -9,9 +9,9 @@ namespace Core
         public AppContextHolder SceneService;
         public GameServices()
         {
-            ahg();
+            CreateServices();
         }
-        private void ahg()
+        private void CreateServices()
         {
             musicPlayer = new OptionDataList();
             profileService = new GameProfileHolder();

@@ -142,11 +142,11 @@ namespace Core
         /// </summary>
         public virtual void Load(TinyXmlReader reader)
         {
-            aew(reader);
+            LoadProfileFields(reader);
         }
         public virtual void Save(TinyXmlWriter writer)
         {
-            aew(writer);
+            SaveProfileFields(writer);
         }
         /// <summary>
         /// The player is known by the language chosen at the first start; empty until then.
@@ -159,7 +159,7 @@ namespace Core
         {
             extraText = language;
         }
-        void aew(TinyXmlReader reader)
+        void LoadProfileFields(TinyXmlReader reader)
         {
             int genderValue;
             string birthText;
@@ -182,7 +182,7 @@ namespace Core
                 achievements.Load(reader);
             }
         }
-        void aew(TinyXmlWriter writer)
+        void SaveProfileFields(TinyXmlWriter writer)
         {
             writer.Write("Name", name);
             writer.Write("Gender", (int)gender);

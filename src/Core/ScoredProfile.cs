@@ -14,15 +14,15 @@ namespace Core
         public override void Load(TinyXmlReader reader)
         {
             base.Load(reader);
-            aff(reader);
+            LoadScores(reader);
         }
         public override void Save(TinyXmlWriter writer)
         {
             base.Save(writer);
-            aff(writer);
+            SaveScores(writer);
         }
 
-        void aff(TinyXmlReader reader)
+        void LoadScores(TinyXmlReader reader)
         {
             int count;
             reader.Read("ScoreCount", out count);
@@ -38,7 +38,7 @@ namespace Core
                 scores[key] = data;
             }
         }
-        void aff(TinyXmlWriter writer)
+        void SaveScores(TinyXmlWriter writer)
         {
             int i = 0;
             writer.Write("ScoreCount", scores.Count);

@@ -17,7 +17,7 @@ namespace Core
                 // Filled in lazily on first access.
                 if (!initialized)
                 {
-                    bdn();
+                    InitReferenceResolution();
                 }
                 return referenceResolution;
             }
@@ -25,7 +25,7 @@ namespace Core
         /// <summary>
         /// The HUD is laid out for a 768 units high screen of the 4:3 aspect ratio.
         /// </summary>
-        static void bdn()
+        static void InitReferenceResolution()
         {
             referenceResolution = new Vector2(768f * aspectRatio, 768f);
             initialized = true;
