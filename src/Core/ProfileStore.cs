@@ -58,10 +58,10 @@ namespace Core
         {
             for (int i = 0; i < profileCount; i++)
             {
-                string text = "Profile" + i;
-                string text2 = Application.persistentDataPath + "/" + text + ".sav";
+                string fileName = "Profile" + i;
+                string path = Application.persistentDataPath + "/" + fileName + ".sav";
                 // A missing file keeps the fresh default profile created in CreateProfiles.
-                if (!File.Exists(text2))
+                if (!File.Exists(path))
                 {
                     continue;
                 }
@@ -71,7 +71,7 @@ namespace Core
                     // earlier is not reused; a failing load is swallowed and the partly filled
                     // profile stays in the slot.
                     profiles[i] = new TProfile();
-                    profiles[i].Load(new TinyXmlReader(text2, false));
+                    profiles[i].Load(new TinyXmlReader(path, false));
                 }
                 catch (Exception)
                 {
@@ -91,11 +91,11 @@ namespace Core
             {
                 return;
             }
-            string text = "Profile" + index;
-            string text2 = Application.persistentDataPath + "/" + text + ".sav";
+            string fileName = "Profile" + index;
+            string path = Application.persistentDataPath + "/" + fileName + ".sav";
             // File name matches LoadProfiles, e.g. index 0 gives "Profile0.sav" under
             // persistentDataPath.
-            TinyXmlWriter writer = new TinyXmlWriter(text2, false);
+            TinyXmlWriter writer = new TinyXmlWriter(path, false);
             profiles[index].Save(writer);
             writer.Close(false);
         }
@@ -159,16 +159,15 @@ namespace Core
         internal override int GetProfileCount()
         {
             // Counts only filled slots, not the array length.
-            int num = 0;
-            PlayerProfile[] array = profiles;
-            foreach (PlayerProfile profile in array)
+            int count = 0;
+            foreach (PlayerProfile profile in profiles)
             {
                 if (profile != null)
                 {
-                    num++;
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
         internal delegate void ProfileChangedHandler();
     }
