@@ -106,7 +106,7 @@ namespace Core
             }
         }
         internal static string EmptyText = string.Empty;
-        string extraText = string.Empty;
+        string language = string.Empty;
         /// <summary>
         /// Parameterless constructor satisfies the new() constraint in ProfileStore; it leaves
         /// achievements null.
@@ -142,24 +142,24 @@ namespace Core
         /// </summary>
         public virtual void Load(TinyXmlReader reader)
         {
-            LoadProfileFields(reader);
+            ReadFields(reader);
         }
         public virtual void Save(TinyXmlWriter writer)
         {
-            SaveProfileFields(writer);
+            WriteFields(writer);
         }
         /// <summary>
         /// The player is known by the language chosen at the first start; empty until then.
         /// </summary>
         internal string GetPlayerId()
         {
-            return extraText;
+            return language;
         }
         internal void StoreLocaleSystemLanguage(string language)
         {
-            extraText = language;
+            this.language = language;
         }
-        void LoadProfileFields(TinyXmlReader reader)
+        void ReadFields(TinyXmlReader reader)
         {
             int genderValue;
             string birthText;
@@ -176,13 +176,13 @@ namespace Core
             reader.Read("IsNewPlayer", out isNewPlayer);
             reader.Read("MusicEnabled", out musicEnabled);
             reader.Read("EffectsEnabled", out effectsEnabled);
-            reader.Read("Language", out extraText);
+            reader.Read("Language", out language);
             if (achievements != null)
             {
                 achievements.Load(reader);
             }
         }
-        void SaveProfileFields(TinyXmlWriter writer)
+        void WriteFields(TinyXmlWriter writer)
         {
             writer.Write("Name", name);
             writer.Write("Gender", (int)gender);
@@ -191,7 +191,7 @@ namespace Core
             writer.Write("IsNewPlayer", isNewPlayer);
             writer.Write("MusicEnabled", musicEnabled);
             writer.Write("EffectsEnabled", effectsEnabled);
-            writer.Write("Language", extraText);
+            writer.Write("Language", language);
             if (achievements != null)
             {
                 achievements.Save(writer);

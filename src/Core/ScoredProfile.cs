@@ -14,15 +14,15 @@ namespace Core
         public override void Load(TinyXmlReader reader)
         {
             base.Load(reader);
-            LoadScores(reader);
+            ReadScores(reader);
         }
         public override void Save(TinyXmlWriter writer)
         {
             base.Save(writer);
-            SaveScores(writer);
+            WriteScores(writer);
         }
 
-        void LoadScores(TinyXmlReader reader)
+        void ReadScores(TinyXmlReader reader)
         {
             int count;
             reader.Read("ScoreCount", out count);
@@ -38,7 +38,7 @@ namespace Core
                 scores[key] = data;
             }
         }
-        void SaveScores(TinyXmlWriter writer)
+        void WriteScores(TinyXmlWriter writer)
         {
             int i = 0;
             writer.Write("ScoreCount", scores.Count);
