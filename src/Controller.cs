@@ -24,9 +24,9 @@ public abstract class Controller : MonoBehaviour {
 
 	protected virtual void OnDestroy(){	}
 
-	internal virtual void RestoreVehicleState(int fromX, int fromY, float fromAngleX, float position) {
+	internal virtual void RestoreVehicleState(int roadPiece, int roadMarker, float markerDelta, float position) {
 		VehicleComponent.SetCharacterPosition (position, true);
-		VehicleComponent.SetRoadPosition (fromX, fromY, fromAngleX);
+		VehicleComponent.SetRoadPosition (roadPiece, roadMarker, markerDelta);
 	}
 
 	protected virtual void Update() {

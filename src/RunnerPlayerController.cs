@@ -170,19 +170,19 @@ public class RunnerPlayerController : MonoBehaviour, IRaceController, IHurdleHan
             // With a ratio of 0.65 and max 3, the limits are about 1.3, 1.95 and 2.145. Below 1.3
             // the hurdle is kicked, below 1.95 the runner falls, below 2.145 it is touched, and
             // above that the jump is clean.
-            float minPerfectThreshold = maxSpeedRatioRequiredToJump * maxSpeed / 1.50f;
-            float minKickThreshold = maxSpeedRatioRequiredToJump * maxSpeed;
-            float minFailThreshold = maxSpeedRatioRequiredToJump * maxSpeed * 1.10f;
+            float kickThreshold = maxSpeedRatioRequiredToJump * maxSpeed / 1.50f;
+            float fallThreshold = maxSpeedRatioRequiredToJump * maxSpeed;
+            float touchThreshold = maxSpeedRatioRequiredToJump * maxSpeed * 1.10f;
 
-            if (_racer.GetCurrentSpeed() < minPerfectThreshold)
+            if (_racer.GetCurrentSpeed() < kickThreshold)
             {
                 _lastHurdleEvent = RunAIHurdleMotor.HurdleEvent.Kicked;
             }
-            else if (_racer.GetCurrentSpeed() < minKickThreshold)
+            else if (_racer.GetCurrentSpeed() < fallThreshold)
             {
                 _lastHurdleEvent = RunAIHurdleMotor.HurdleEvent.Falling;
             }
-            else if (_racer.GetCurrentSpeed() < minFailThreshold)
+            else if (_racer.GetCurrentSpeed() < touchThreshold)
             {
                 _lastHurdleEvent = RunAIHurdleMotor.HurdleEvent.Touched;
             }

@@ -43,8 +43,8 @@ class SkiGameMode : MSAGameMode
 	public UIRoot UIroot;
 	public CameraShaker shaker;
 
-	private float savedXGesture;
-	private float savedRGesture;
+	private float savedSpeed;
+	private float savedAcceleration;
 
 	private SkiUIManager skiUIManager;
 
@@ -231,8 +231,8 @@ class SkiGameMode : MSAGameMode
 	{
 		base.ResumeGame ();
 		playerVehicle.fxManager.StartSound();
-		playerVehicle.CurrentSpeed = savedXGesture;
-		playerVehicle.CurrentAcceleration = savedRGesture;
+		playerVehicle.CurrentSpeed = savedSpeed;
+		playerVehicle.CurrentAcceleration = savedAcceleration;
 	}
 	public override void PauseGame()
 	{
@@ -241,8 +241,8 @@ class SkiGameMode : MSAGameMode
 		if (Time.timeScale != 0)
 		{
 		playerVehicle.fxManager.StopSound();
-		savedXGesture = playerVehicle.CurrentSpeed;
-		savedRGesture = playerVehicle.CurrentAcceleration;
+		savedSpeed = playerVehicle.CurrentSpeed;
+		savedAcceleration = playerVehicle.CurrentAcceleration;
         }
 		base.PauseGame();
 	}

@@ -11,7 +11,7 @@ class SkiRaceState : GamePlayState
     public Camera cameraToActivate;
     public Camera cameraToDeactivate;
     
-    bool m_hasComputerFinished = false;
+    bool m_hasReachedEnd = false;
     
    #region Variables and Public Functions
     // Public Functions
@@ -26,7 +26,7 @@ class SkiRaceState : GamePlayState
         Debug.Log ("Enter Ski");
         base.OnEnter();
 		
-		m_hasComputerFinished = false;
+		m_hasReachedEnd = false;
 		IsPausable = true;
 		
 		if(cameraToActivate && cameraToDeactivate)
@@ -59,14 +59,14 @@ class SkiRaceState : GamePlayState
 
     void HandleOnEnding ()
     {
-        m_hasComputerFinished = true;
+        m_hasReachedEnd = true;
     }
     
     internal override int NextState()
     {
 		// 1004 and 1002 are state ids; the race state keeps returning 1002 until the finish line
 		// is crossed.
-		if(m_hasComputerFinished)
+		if(m_hasReachedEnd)
         {
 			return 1004;
         }

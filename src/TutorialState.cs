@@ -28,11 +28,11 @@ internal class TutorialState : AGameState
 	/// <summary>
 	/// Static, so once the tutorial has been passed, every later instance skips straight past it.
 	/// </summary>
-	private static bool line = false;
+	private static bool tutorialPassed = false;
 	
 	internal override int  NextState()
 	{
-		if(line || (HudManager && HudManager.TutorialPanel == null)) 
+		if(tutorialPassed || (HudManager && HudManager.TutorialPanel == null)) 
 		{
 			if(OutState != null)
 			{
@@ -51,13 +51,13 @@ internal class TutorialState : AGameState
 			{
 				if(OutState != null)
 				{
-					line = true;
+					tutorialPassed = true;
 					
 					return OutState.StateId;
 				}
 				else
 				{
-					line = true;
+					tutorialPassed = true;
 					
 					return 1001;
 				}
