@@ -139,8 +139,8 @@ namespace Core
             {
                 return;
             }
-            reader.Read("ScoreRank", out record.Score);
-            reader.Read("ScoreOwner", out record.SavePath);
+            reader.Read("ScoreRank", out record.Rank);
+            reader.Read("ScoreOwner", out record.OwnerName);
             reader.Read("ScoreMode", out record.ModeKey);
             reader.Read("ScoreTime", out record.Timestamp);
             ModeProfiles[modeName].Scores = record;
@@ -150,8 +150,8 @@ namespace Core
         {
             ScoreRecord record = ModeProfiles[modeName].Scores;
             writer.Write("ScoreRaw", record.RawScore);
-            writer.Write("ScoreRank", record.Score);
-            writer.Write("ScoreOwner", record.SavePath);
+            writer.Write("ScoreRank", record.Rank);
+            writer.Write("ScoreOwner", record.OwnerName);
             writer.Write("ScoreMode", record.ModeKey);
             writer.Write("ScoreTime", record.Timestamp);
         }

@@ -4,30 +4,30 @@ namespace Core
 {
     internal class ScoreRecord
     {
-        internal string SavePath;
+        internal string OwnerName;
         internal string ModeKey;
         internal string RawScore;
         internal string Timestamp;
-        internal int Score;
+        internal int Rank;
 
         internal ScoreRecord()
         {
-            SavePath = string.Empty;
+            OwnerName = string.Empty;
             ModeKey = string.Empty;
             RawScore = string.Empty;
             Timestamp = string.Empty;
-            Score = 0;
+            Rank = 0;
         }
 
         /// <summary>
         /// Captures the owning profile name, the current mode name and a timestamp at creation, so
         /// it must be built while that mode is active.
         /// </summary>
-        internal ScoreRecord(string rawScore, int score)
+        internal ScoreRecord(string rawScore, int rank)
         {
             RawScore = string.Empty + rawScore;
-            Score = score;
-            SavePath = Singleton<GameServices>.Instance.profileService.GetGameProfile().Name;
+            Rank = rank;
+            OwnerName = Singleton<GameServices>.Instance.profileService.GetGameProfile().Name;
             ModeKey = Singleton<GameServices>.Instance.SceneService.GetCurrentModeName();
             Timestamp = DateTime.Now.ToString("yyyyMMddHHmmssffff");
         }
@@ -50,11 +50,11 @@ namespace Core
         }
 
         /// <summary>
-        /// The medal sprite of the rank kept in Score: 1 gold, 2 silver, 3 bronze, else chocolate.
+        /// The medal sprite of Rank: 1 gold, 2 silver, 3 bronze, else chocolate.
         /// </summary>
         internal string GetMedalType()
         {
-            switch (Score)
+            switch (Rank)
             {
                 case 1:
                     return "MotionSport_hud_trophee_or";

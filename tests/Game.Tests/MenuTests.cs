@@ -274,9 +274,9 @@ public class MenuTests
 	{
 		ModeProfile pool = Profile().ModeProfiles["PoolGameMode"];
 		pool.Scores.RawScore = "42.571";
-		pool.Scores.Score = 1;
+		pool.Scores.Rank = 1;
 		Profile().ModeProfiles["FootGameMode"].Scores.RawScore = "17";
-		Profile().ModeProfiles["FootGameMode"].Scores.Score = 2;
+		Profile().ModeProfiles["FootGameMode"].Scores.Rank = 2;
 
 		OpenCustomization();
 		MSMenuGameSelectionButton[] buttons = Page<GameModeSelectionPanel>(Root).Buttons.Cast<MSMenuGameSelectionButton>().ToArray();

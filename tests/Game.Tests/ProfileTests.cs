@@ -143,7 +143,7 @@ public class ProfileTests
 	public void TheRankGivesTheMedal(int rank, string sprite)
 	{
 		ScoreRecord record = new ScoreRecord();
-		record.Score = rank;
+		record.Rank = rank;
 		Assert.Equal(sprite, record.GetMedalType());
 	}
 }
