@@ -21,11 +21,11 @@ public class FootChickenProjectile : FootProjectile
             // still body keeps its last heading.
             if (Vector3.Distance(transform.position, this.lastPosition) > 1f)
             {
-                Vector3 newGoalPosition = Vector3.Normalize(transform.position - this.lastPosition);
+                Vector3 travelDirection = Vector3.Normalize(transform.position - this.lastPosition);
                 // The cross product with the current right axis gives a forward at a right angle
                 // to the travel direction, and the travel direction becomes up.
-                Vector3 newGoalPositionToTic = Vector3.Normalize(Vector3.Cross(transform.right, newGoalPosition));
-                transform.rotation = Quaternion.LookRotation(newGoalPositionToTic, newGoalPosition);
+                Vector3 newForward = Vector3.Normalize(Vector3.Cross(transform.right, travelDirection));
+                transform.rotation = Quaternion.LookRotation(newForward, travelDirection);
                 this.lastPosition = transform.position;
             }
         }

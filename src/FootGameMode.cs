@@ -124,14 +124,14 @@ class FootGameMode : MSAGameMode, IStateManager
     // in callback section, if this is not the case, you should
     // change it to public in this section ...
     // -------------------------------------------------------------------
-    internal void OnBallDeflected(GameObject goal)
+    internal void OnBallDeflected(GameObject bullet)
     {
-        ((FootPlayState)GetCurrentState()).ScoreBall(goal);
+        ((FootPlayState)GetCurrentState()).ScoreBall(bullet);
     }
 
-    internal void OnJunkHit(GameObject goal)
+    internal void OnJunkHit(GameObject bullet)
     {
-        ((FootPlayState)GetCurrentState()).OnJunkHit(goal);
+        ((FootPlayState)GetCurrentState()).OnJunkHit(bullet);
     }
 
     /// <summary>

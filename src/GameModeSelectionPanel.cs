@@ -8,7 +8,7 @@ public class GameModeSelectionPanel : CarouselBase
 {
 	#region Private Variables
 	private List<string> elementDataList = new List<string>();
-    private string systemLanguage = string.Empty;
+    private string currentModeName = string.Empty;
 	#endregion
 	
 	#region Getters and Setters
@@ -22,19 +22,19 @@ public class GameModeSelectionPanel : CarouselBase
 
         // The current mode name is kept so that InitializeElementList can leave the active mode
         // out of the carousel.
-        systemLanguage = Singleton<GameServices>.Instance.SceneService.GetCurrentModeName();
+        currentModeName = Singleton<GameServices>.Instance.SceneService.GetCurrentModeName();
 	}
 	#endregion
 	
 	#region Public Callbacks
     public void SelectLanguage(string nextMenu)
     {
-        var assetHistory = Singleton<GameServices>.Instance.profileService.GetCurrentProfile();
+        var profile = Singleton<GameServices>.Instance.profileService.GetCurrentProfile();
 
-        if(assetHistory != null)
+        if(profile != null)
         {        
             // Storing an empty language clears the saved locale choice.
-            assetHistory.StoreLocaleSystemLanguage(string.Empty);
+            profile.StoreLocaleSystemLanguage(string.Empty);
             Singleton<GameServices>.Instance.profileService.SaveCurrentProfile();
         }
 
@@ -48,13 +48,13 @@ public class GameModeSelectionPanel : CarouselBase
 	{
 		// Clear first
         elementDataList.Clear();
-        var models = Singleton<GameServices>.Instance.SceneService.GetSceneNames();
+        var sceneNames = Singleton<GameServices>.Instance.SceneService.GetSceneNames();
 
-		for(int i = 0; i < models.Length; i++)
+		for(int i = 0; i < sceneNames.Length; i++)
 		{
-            if(models[i] != systemLanguage)
+            if(sceneNames[i] != currentModeName)
             {
-                elementDataList.Add(models[i]);
+                elementDataList.Add(sceneNames[i]);
             }
 		}
 	}
@@ -89,26 +89,26 @@ public class GameModeSelectionPanel : CarouselBase
 		MSMenuGameSelectionButton currentButton = (MSMenuGameSelectionButton)Buttons[ButtonIndex];
 
 		// Only the four sports show scores. Any other scene gets a locked label, but its title is
-		// overwritten by line 1273 regardless.
+		// overwritten by the title set at the end of this method regardless.
 		if(elementDataList[CurrentElement] == "PoolGameMode" || elementDataList[CurrentElement] == "FootGameMode"
 		   || elementDataList[CurrentElement] == "RunGameMode" || elementDataList[CurrentElement] == "SkiGameMode")
 		{
 			var storedProfile = Singleton<GameServices>.Instance.profileService.GetGameProfile();
-			ScoreRecord storedSelctionMgr = storedProfile.ModeProfiles[elementDataList[CurrentElement]].Scores;
+			ScoreRecord record = storedProfile.ModeProfiles[elementDataList[CurrentElement]].Scores;
 
-			if(storedSelctionMgr.RawScore.Length != 0)
+			if(record.RawScore.Length != 0)
 			{
-				currentButton.highscoreMedal.spriteName = storedSelctionMgr.GetMedalType();
+				currentButton.highscoreMedal.spriteName = record.GetMedalType();
 				currentButton.highscoreMedal.MakePixelPerfect();
 
                 // Foot and ski show the raw score, while pool and run show a completion time.
                 if(elementDataList[CurrentElement] == "FootGameMode" || elementDataList[CurrentElement] == "SkiGameMode")
                 {
-                    currentButton.highscoreLabel.text = storedSelctionMgr.RawScore.ToString();
+                    currentButton.highscoreLabel.text = record.RawScore.ToString();
                 }
                 else
                 {
-				    currentButton.highscoreLabel.text = storedSelctionMgr.GetCompletionTime();
+				    currentButton.highscoreLabel.text = record.GetCompletionTime();
                 }
 			}
 			else

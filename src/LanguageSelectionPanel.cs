@@ -99,11 +99,11 @@ public class LanguageSelectionPanel : CarouselBase {
     {
         Localization.instance.currentLanguage = a_selectedLanguage;
 
-        PlayerProfile assetHistory = Singleton<GameServices>.Instance.profileService.GetCurrentProfile();
+        PlayerProfile profile = Singleton<GameServices>.Instance.profileService.GetCurrentProfile();
 
-        if(assetHistory != null)
+        if(profile != null)
         {
-            assetHistory.StoreLocaleSystemLanguage(a_selectedLanguage);
+            profile.StoreLocaleSystemLanguage(a_selectedLanguage);
             Singleton<GameServices>.Instance.profileService.SaveCurrentProfile();
         }
 

@@ -49,7 +49,7 @@ public class MSCharacterCustomizationManager : BasePanel
     private Texture2D maleFaceTexture;
     private Texture2D femaleFaceTexture;
 	private bool isMale = true;
-    private bool restoringOptions = true;
+    private bool switchedByUser = true;
     private int maleFaceMat = 1;
     private int femaleFaceMat = 1;
 	#endregion
@@ -305,14 +305,14 @@ public class MSCharacterCustomizationManager : BasePanel
         // set male last used, male selected
         if (isMale && maleToggle.value == false)
         {
-            restoringOptions = false;
+            switchedByUser = false;
             isMale = false;
             maleToggle.value = true;
         }
         // set male last used, female selected
         else if (!isMale && femaleToggle.value == false)
         {
-            restoringOptions = false;
+            switchedByUser = false;
             isMale = true;
             femaleToggle.value = true;
 
@@ -320,7 +320,7 @@ public class MSCharacterCustomizationManager : BasePanel
         // set female last used, female selected
         else if (isMale && femaleToggle.value == true && maleToggle.value == true)
         {
-            restoringOptions = false;
+            switchedByUser = false;
             isMale = false;
             femaleToggle.value = false;
             maleToggle.value = true;
@@ -328,7 +328,7 @@ public class MSCharacterCustomizationManager : BasePanel
         // set female last used, male selected
         else if (!isMale && femaleToggle.value == true && maleToggle.value == true)
         {
-            restoringOptions = false;
+            switchedByUser = false;
             isMale = true;
             maleToggle.value = false;
             femaleToggle.value = true;
@@ -338,19 +338,19 @@ public class MSCharacterCustomizationManager : BasePanel
 
 	#region Public Callbacks
     /// <summary>
-    /// When restoringOptions is false, the switch came from a restore, so the flag is reset and no
+    /// When switchedByUser is false, the switch came from a restore, so the flag is reset and no
     /// sound plays. User-driven switches find it true.
     /// </summary>
     public void OnGenderSwitchWithSound()
     {
-        if(restoringOptions)
+        if(switchedByUser)
         {
             // Play the confirm sound
             int confirmSoundID = Singleton<GameServices>.Instance.musicPlayer.PlaySound("SFX_Valid");
         }
         else
         {
-            restoringOptions = true;
+            switchedByUser = true;
         }
 
         OnGenderSwitch();
