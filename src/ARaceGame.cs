@@ -372,7 +372,7 @@ internal abstract class ARaceGame: MSAGameMode, IFinishLineCallBack, IRaceStateM
 
     internal void ShowResultPanel() {
 
-        bool test = Singleton<GameServices>.Instance.musicPlayer.StopSound(musicTrackId, true);
+        Singleton<GameServices>.Instance.musicPlayer.StopSound(musicTrackId, true);
         // Ranks 1 to 4 each play a sound and schedule a voice method 2 seconds later. Invoke finds
         // that method by name, so renaming it silently drops the call. Other ranks play nothing.
         switch (rank) {

@@ -405,7 +405,7 @@ public class AchievementManager : OptionDataBase
 
         // First in, first out: achievements are shown in the order they were queued.
         Achievement achievement = pendingAchievements[0];
-        bool flag = pendingAchievements.Remove(achievement);
+        pendingAchievements.Remove(achievement);
         return achievement;
     }
 

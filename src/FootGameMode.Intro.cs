@@ -63,7 +63,7 @@ class FootIntroState : IntroState
 			}
 		}
 
-		return (int)StateId;
+		return StateId;
 	}
 
 	internal override void OnExit()

@@ -48,7 +48,7 @@ class FootOutroState : OutroState
 		if (m_curTimer < waitBeforResultTimer)
 		{
 			m_curTimer += Time.deltaTime;
-			return (int)StateId;
+			return StateId;
 		}
 
 		return base.NextState();

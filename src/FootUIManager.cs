@@ -101,7 +101,7 @@ class FootUIManager : MonoBehaviour
         this.resultLabel.text = a_newScore.ToString();
         // Shows the stored best, which HandleNewScore has already replaced when this score is a
         // new record.
-        this.bestResultLabel.text = record.RawScore.ToString();
+        this.bestResultLabel.text = record.RawScore;
 
         switch (a_rank)
         {

@@ -104,7 +104,7 @@ public class GameModeSelectionPanel : CarouselBase
                 // Foot and ski show the raw score, while pool and run show a completion time.
                 if(elementDataList[CurrentElement] == "FootGameMode" || elementDataList[CurrentElement] == "SkiGameMode")
                 {
-                    currentButton.highscoreLabel.text = record.RawScore.ToString();
+                    currentButton.highscoreLabel.text = record.RawScore;
                 }
                 else
                 {

@@ -63,7 +63,7 @@ public class HUDManager : MonoBehaviour
 	{
 		gameModeCurrent = FindObjectOfType(typeof(GameMode)) as GameMode;
 		
-		ShowPanel((GameObject)null);
+		ShowPanel(null);
 		SetOverlayVisible(true);
 		
 		// Static event, so it is removed again in OnDestroy.
@@ -124,7 +124,7 @@ public class HUDManager : MonoBehaviour
 		{
 			// Hides every panel; null does not overwrite previousPanel, so Resume can bring that
 			// panel back.
-			ShowPanel((GameObject)null);
+			ShowPanel(null);
 			
 		    if(PausePanel !=null)
 			{
@@ -158,7 +158,7 @@ public class HUDManager : MonoBehaviour
 	
 	internal void SetOverlayVisible(bool m)
 	{
-		ShowPanel((GameObject)null);
+		ShowPanel(null);
 		
 		if(MenuButton) {
 			MenuButton.SetActive(false);

@@ -86,7 +86,7 @@ public class LanguageSelectionPanel : CarouselBase {
 		
 		// Indices beyond the list leave the button unchanged.
 		if(CurrentElement < elementDataList.Count) {
-			storedData = (LanguageSelectionButtonData)elementDataList[CurrentElement];
+			storedData = elementDataList[CurrentElement];
 			
 			// Set the button text
 			((LanguageSelectionButton)Buttons[ButtonIndex]).ApplyData(storedData);

@@ -32,7 +32,7 @@ public class LoadingMgr : MonoBehaviour
 
     void OnDestroy()
     {
-        var au = Resources.UnloadUnusedAssets();
+        Resources.UnloadUnusedAssets();
     }
 
     protected virtual void Start()
@@ -44,7 +44,7 @@ public class LoadingMgr : MonoBehaviour
         EndTime = float.MinValue;
         LevelLoadOperation = null;
 
-        var c = StartCoroutine(StartLoading());
+        StartCoroutine(StartLoading());
     }
 
     IEnumerator StartLoading()

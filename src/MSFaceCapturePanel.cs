@@ -108,9 +108,8 @@ public class MSFaceCapturePanel : BasePanel
         if (enabled == false)
     		return;
 
-        // The bool cast uses Unity's object truthiness, so a destroyed texture also counts as
-        // absent.
-        if ((bool)latestSnapshot)
+        // Unity's object truthiness: a destroyed texture also counts as absent.
+        if (latestSnapshot)
         {
             var profileHistory = Singleton<GameServices>.Instance.profileService.GetGameProfile ();
 

@@ -32,9 +32,7 @@ public class MessageBoxWaitingSprite : MonoBehaviour {
 
 			if( Sprite )
 			{
-				Quaternion q	= new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
-				q				= Quaternion.AngleAxis( Angle, new Vector3(0.0f, 0.0f, 1.0f) );
-				Sprite.transform.rotation = q;
+				Sprite.transform.rotation = Quaternion.AngleAxis( Angle, new Vector3(0.0f, 0.0f, 1.0f) );
 			}
 			
 			DTime = 0;

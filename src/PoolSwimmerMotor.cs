@@ -32,7 +32,7 @@ class PoolSwimmerMotor : ARacerMotor
 		}
 
 
-		PoolSwimmerAnimationEvent _swimmerScript = (PoolSwimmerAnimationEvent)GetComponentInChildren<PoolSwimmerAnimationEvent>();
+		PoolSwimmerAnimationEvent _swimmerScript = GetComponentInChildren<PoolSwimmerAnimationEvent>();
 		if (_swimmerScript != null)
 		{
 			_swimmerScript.OnArmSplashing += OnArmSplashing;
@@ -176,8 +176,8 @@ class PoolSwimmerMotor : ARacerMotor
 	
 	internal override void OnResultEntered()
 	{
-		((Animator)motorAnimator).enabled = false;
-		((Animator)motorAnimator).enabled = true;
+		motorAnimator.enabled = false;
+		motorAnimator.enabled = true;
 		
 		switch (m_numSwimStyle)
 		{

@@ -135,7 +135,7 @@ public class RaceResultState: ResultState
         isRestart = true;
         // The current track is stopped, then the new main music's id is stored so later StopSound
         // calls target it.
-        bool test = Singleton<GameServices>.Instance.musicPlayer.StopSound (raceGameMode.musicTrackId);
+        Singleton<GameServices>.Instance.musicPlayer.StopSound (raceGameMode.musicTrackId);
 
 
         raceGameMode.musicTrackId = raceGameMode.PlayMainMusic(true);

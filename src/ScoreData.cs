@@ -16,16 +16,16 @@ public class ScoreData : Core.OptionDataBase
     internal void ReadFields(TinyXmlReader reader)
     {
         // Keys must match those in WriteFields.
-        bool b = reader.Read("Owner", out owner);
+        reader.Read("Owner", out owner);
         reader.Read("GameID", out gameId);
         reader.Read("Score", out score);
     }
     public ScoreData()
     {
         // Each field starts as the text "0".
-        owner = string.Empty + 0;
-        gameId = string.Empty + 0;
-        score = string.Empty + 0;
+        owner = "0";
+        gameId = "0";
+        score = "0";
     }
     internal void WriteFields(TinyXmlWriter writer)
     {

@@ -68,7 +68,7 @@ class SkiUIManager : MonoBehaviour
 		ScoreRecord prevResults = profile.ModeProfiles[sceneName].Scores;
 
         resultLabel.text = a_newScore.ToString();
-        bestResultLabel.text = prevResults.RawScore.ToString();
+        bestResultLabel.text = prevResults.RawScore;
         switch (a_rank)
         {
             case 1:

@@ -35,20 +35,16 @@ namespace Core
         {
             base.Load(reader);
 
-            string requestedGameMode;
-
             // Load walks the same keys in the same order as Save. The XML must therefore list the
             // modes in dictionary enumeration order.
-            foreach( var pair in ModeProfiles.Keys )
+            foreach( string modeName in ModeProfiles.Keys )
             {
-                requestedGameMode = pair;
+                bool playerHistoryStart = reader.TestStartElement(modeName);
 
-                bool playerHistoryStart = reader.TestStartElement(requestedGameMode);
+                SerializeFaceRecords(reader, modeName);
+                SerializeScoreRecord(reader, modeName);
 
-                SerializeFaceRecords(reader, requestedGameMode);
-                SerializeScoreRecord(reader, requestedGameMode);
-
-                bool playerHistoryEnd = reader.TestEndElement(requestedGameMode);        
+                bool playerHistoryEnd = reader.TestEndElement(modeName);        
             }
         }
 
@@ -56,18 +52,14 @@ namespace Core
         {
             base.Save(writer);
 
-            string requestedGameMode;
-
-            foreach( var pair in ModeProfiles.Keys )
+            foreach( string modeName in ModeProfiles.Keys )
             {
-                requestedGameMode = pair;
+                writer.StartElement(modeName);
 
-                writer.StartElement(requestedGameMode);
+                SerializeFaceRecords(writer, modeName);
+                SerializeScoreRecord(writer, modeName);
 
-                SerializeFaceRecords(writer, requestedGameMode);
-                SerializeScoreRecord(writer, requestedGameMode);
-
-                writer.EndElement(requestedGameMode);
+                writer.EndElement(modeName);
             }
         }
 
