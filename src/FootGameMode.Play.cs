@@ -54,7 +54,7 @@ class FootPlayState : GamePlayState
 
 		m_gm.UiManager.UpdateTimer(playSessionTime - m_curTimer);
 		
-		return 1002;
+		return StateId;
 	}
 
 	internal override void OnExit()

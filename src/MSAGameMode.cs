@@ -8,7 +8,7 @@ abstract class MSAGameMode : GameMode
     public bool playMusic;
     
     /// <summary>
-    /// True to lock the screen sleep timeout to -1. 
+    /// True to lock the screen sleep timeout to SleepTimeout.NeverSleep. 
     /// If the motion skeleton is used, the iOS devices don't allow any inactivity.
     /// Set this parameter accordingly in the derived class.
     /// </summary>
@@ -28,8 +28,8 @@ abstract class MSAGameMode : GameMode
 
         if (useMotionSkeleton)
         {
-            // -1 stops the screen from dimming while this mode is active.
-            Screen.sleepTimeout = -1;
+            // NeverSleep stops the screen from dimming while this mode is active.
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
         }
     }
 

@@ -165,7 +165,7 @@ internal class PoolPlayState: GamePlayState, IFinishLineCallBack
 
 
         // Once the player has finished, this returns a different state id. Otherwise it returns
-        // 1002, the id the intro hands over to, and the ranking keeps updating.
+        // its own id, 1002, the id the intro hands over to, and the ranking keeps updating.
         if(isPlayerFinished)
 
         {
@@ -182,7 +182,7 @@ internal class PoolPlayState: GamePlayState, IFinishLineCallBack
 
 
 
-        return 1002;
+        return StateId;
 
     }
 

@@ -64,13 +64,13 @@ class SkiRaceState : GamePlayState
     
     internal override int NextState()
     {
-		// 1004 and 1002 are state ids; the race state keeps returning 1002 until the finish line
+		// 1004 is the outro's state id; the race state keeps returning its own id until the finish line
 		// is crossed.
 		if(m_hasReachedEnd)
         {
 			return 1004;
         }
-        return 1002;
+        return StateId;
     }
 	
 	internal override void OnExit()

@@ -46,10 +46,9 @@ public abstract class UITweener : MonoBehaviour
 	/// <summary>Applies a factor (0 to 1) through the easing method.</summary>
 	protected void Apply (float value)
 	{
-		const float pi = (float)Math.PI;
-		if (method == Method.EaseIn) value = 1f - (float)Math.Sin(0.5f * pi * (1f - value));
-		else if (method == Method.EaseOut) value = (float)Math.Sin(0.5f * pi * value);
-		else if (method == Method.EaseInOut) value = value - (float)Math.Sin(value * 2f * pi) / (2f * pi);
+		if (method == Method.EaseIn) value = 1f - (float)Math.Sin(0.5f * Mathf.PI * (1f - value));
+		else if (method == Method.EaseOut) value = (float)Math.Sin(0.5f * Mathf.PI * value);
+		else if (method == Method.EaseInOut) value = value - (float)Math.Sin(value * 2f * Mathf.PI) / (2f * Mathf.PI);
 		OnUpdate(value);
 	}
 
