@@ -403,7 +403,7 @@ internal abstract class ARaceGame: MSAGameMode, IFinishLineCallBack, IRaceStateM
 
             case 4:
 
-            int sfx_third_3 = Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_Fourth", false, true);
+            int sfx_fourth = Singleton<GameServices>.Instance.musicPlayer.PlayWithFade("SFX_Fourth", false, true);
 
             Invoke("PlayFourthVO", 2.0f);
 

@@ -84,7 +84,7 @@ public class AchievementManager : OptionDataBase
             }
         }
 
-        bool score = reader.Read("iHFICD", out hfiCalories);
+        bool calories = reader.Read("iHFICD", out hfiCalories);
 
         bool danceAbility = reader.Read("iTDD", out totalDancer);
 
@@ -92,8 +92,8 @@ public class AchievementManager : OptionDataBase
         bool classSilver = reader.Read("iSCD", out silverClass);
         bool classGold = reader.Read("iGCD", out goldClass);
 
-        bool calories = reader.Read("iNWDD", out nbWeekDays);
-        bool minutes = reader.Read("iNMHD", out nbMonthHours);
+        bool weekDays = reader.Read("iNWDD", out nbWeekDays);
+        bool monthHours = reader.Read("iNMHD", out nbMonthHours);
     }
 
     /// <summary>
