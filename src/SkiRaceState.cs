@@ -64,8 +64,8 @@ class SkiRaceState : GamePlayState
     
     internal override int NextState()
     {
-		// 1004 is the outro's state id; the race state keeps returning its own id until the finish line
-		// is crossed.
+		// 1004 is the outro's state id; the race state keeps returning its own id until the finish
+		// line is crossed.
 		if(m_hasReachedEnd)
         {
 			return 1004;
